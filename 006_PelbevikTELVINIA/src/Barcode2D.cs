@@ -1,0 +1,803 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+
+using Cydevik.Barcode;
+
+namespace Pelbevik.TELVINIA
+{
+	/// <summary>
+	/// EC-100용 바코드리더기 관리자 클래스
+	/// </summary>
+	public class Barcode2D : System.ComponentModel.Component
+	{
+		public const uint WM_CLOSE = 0x0010;
+		private System.ComponentModel.IContainer components;
+		/// <summary>
+		/// 바코드 리더기를 제어하는 Cydevik의 바코드 리더기 API
+		/// </summary>
+		private Cydevik.Barcode.Barcode m_barcode;
+		/// <summary>
+		/// 바코드에서 발생하는 이벤트들을 처리하는 리스너
+		/// </summary>
+		private MsgHandler m_MsgHandler;
+
+		/// <summary>
+		/// 바코드 인식할때 발생하는 이벤트
+		/// </summary>
+		private BacodeScanEventHandler _BacodeScanEventHandler;
+		public enum DecodeModes
+		{
+			TRIGGER,
+			CONTINUOUS,
+			MULTIPLE
+		};
+		#region HW Control Declare
+		[DllImport("coredll.dll", EntryPoint = "FindWindow", SetLastError = true)]
+		private static extern IntPtr WCE_FindWindow(string strClassName, string strWindowName);
+		[DllImport("coredll.dll", EntryPoint = "SendMessage", SetLastError = true)]
+		private static extern int WCE_SendMessage(IntPtr hwnd, uint nMsg, int wParam, int lParam);
+		[DllImport("coredll.dll", EntryPoint = "SetEvent", SetLastError = true)]
+		static extern bool SetEvent(IntPtr Handle);
+		#endregion
+		#region Instance Variables
+		private string _prefix = "";
+		private string _Suffix = "";
+		private string _soundfilepath = string.Empty;
+		private bool _playsounduse = true;
+		private bool _scanenable = true;
+		private byte _decodemode = System.Convert.ToByte(DecodeModes.TRIGGER);
+		private int _decodeontime = 0;
+		private	int _timeoutbetweensymbol = 1000;
+		private bool _pushingtriggermode = true;
+		private string strAPIVersion = string.Empty;
+		private string strDecoderVersion = string.Empty;
+		private string strDriverVersion = string.Empty;
+		#endregion
+		#region Constructors (Current, Overloaded)
+		public Barcode2D()
+		{
+			//Initialize the BarcodeReader
+			this.m_barcode = new Cydevik.Barcode.Barcode();
+			this.m_MsgHandler = new MsgHandler(this);
+
+			InitializeComponent();
+		}
+		public Barcode2D(System.ComponentModel.IContainer container)
+		{
+			//Initialize the BarcodeReader
+			this.m_barcode = new Cydevik.Barcode.Barcode();
+			this.m_MsgHandler = new MsgHandler(this);
+
+			/// Required for Windows.Forms Class Composition Designer support
+			container.Add(this);
+			InitializeComponent();
+		}
+		#endregion
+		/// <summary>
+		/// 바코드리더기 설정을 기본값으로 되돌린다.
+		/// </summary>
+		/// <remarks>도중에 설정을 바꾸고 Reset하면 설정이 바뀌지 않은 상태로 돌아감</remarks>
+		/// <returns>성공시 true 실패시 false</returns>
+		public bool SetDefault()
+		{
+			return this.m_barcode.SetDefault();
+		}
+		private void InitSetting()
+		{
+			if (this.isOpen)
+			{
+				this.Prefix = this.Prefix;
+				this.Suffix = this.Suffix;
+				this.SoundFilePath = this.SoundFilePath;
+				this.SoundPlayUse = this.SoundPlayUse;
+				this.ScanEnable = this.ScanEnable;
+				DecodeMode = DecodeMode;
+				DecodeOnTime = DecodeOnTime;
+				PushingTriggerMode = PushingTriggerMode;
+			}
+		}
+		/// <summary>
+		/// 바코드리더기가 연결된 상태인지 검사
+		/// </summary>
+		[EditorBrowsable, DefaultValue(false)]
+		public bool isOpen
+		{
+			get
+			{
+				bool ret;
+				try
+				{
+					ret = this.m_barcode.IsOpened();
+				}
+				catch (Exception err)
+				{
+					return false;
+				}
+				return ret;
+			}
+		}
+		/// <summary>
+		/// 바코드리더기에 연결한다.
+		/// </summary>
+		/// <param name="enableTrigger">트리거 사용여부</param>
+		/// <returns>성공시 true 실패시 false</returns>
+		public bool Open(bool enableTrigger)
+		{
+			if (this.m_barcode == null)
+				return false;
+			//make sure the BarcodeApp is not Running
+			IntPtr hwnd = WCE_FindWindow(null, "BarcodeApp");
+			WCE_SendMessage(hwnd, WM_CLOSE, 0, 0);
+			if (!this.m_barcode.Open(enableTrigger))
+			{
+				return false;
+			}
+			else
+			{
+				//Save window handle into BarcodeReader Engine
+				//to notify trigger event from internal
+				//trigger event is raised only when another window is specified
+
+				if (!this.m_barcode.SetClientHandle(this.m_MsgHandler.Hwnd))
+				{
+					return false;
+				}
+			}
+
+			InitSetting();
+
+			return true;
+		}
+		/// <summary>
+		/// 바코드리더기 연결을 끊는다.
+		/// </summary>
+		/// <returns>성공시 true 실패시 false</returns>
+		public bool Close()
+		{
+			if (this.m_barcode == null)
+				return false;
+			if (!this.isOpen)
+				return false;
+			this.m_barcode.ReleaseClientHandle();
+			this.m_barcode.Close();
+			return true;
+		}
+		private string GetBarcodeType(byte type)
+		{
+			switch (type)
+			{
+				case 0x00:
+					return "NOTAPPLICABLE";
+				case 0x11:
+					return "UPC_A";
+				case 0x12:
+					return "UPC_E";
+				case 0x13:
+					return "UPC_E1";
+				case 0x14:
+					return "EAN8";
+				case 0x15:
+					return "EAN13";
+				case 0x16:
+					return "SUPPLEMENTCODE";
+				case 0x17:
+					return "UCC_COUPON_EXTENDED";
+				case 0x18:
+					return "CODE39";
+				case 0x19:
+					return "CODE93";
+				case 0x1A:
+					return "CODE128";
+				case 0x1B:
+					return "INTERLEAVED2OF5";
+				case 0x1C:
+					return "INDUSTRIAL2OF5";
+				case 0x1D:
+					return "CODABAR";
+				case 0x1E:
+					return "KOREAN_POST";
+				case 0x1F:
+					return "CODE11";
+				case 0x20:
+					return "MSI";
+				case 0x21:
+					return "CHINESE_POST";
+				case 0x22:
+					return "RSS";
+				case 0x23:
+					return "PDF417";
+				case 0x24:
+					return "ISBT128";
+				case 0x25:
+					return "IATA25";
+				case 0x26:
+					return "TELEPEN";
+				case 0x27:
+					return "MATRIX2OF5";
+				case 0x28:
+					return "COMPOSITE";
+				case 0x29:
+					return "DATAMATRIX";
+				case 0x2A:
+					return "MAXICODE";
+				case 0x2B:
+					return "AZTECCODE";
+				case 0x2C:
+					return "MICROPDF";
+				case 0x2D:
+					return "QRCODE";
+				case 0x2E:
+					return "TRIOPTICCODE";
+				case 0x2F:
+					return "PLESSEY";
+				case 0x30:
+					return "CODE32";
+				case 0x31:
+					return "POSICODE";
+				case 0x32:
+					return "JAPANESE_POST";
+				case 0x33:
+					return "AUSTRALIAN_POST";
+				case 0x34:
+					return "BRITISH_POST";
+				case 0x35:
+					return "CANADIAN_POST";
+				case 0x36:
+					return "NETHERLANDS_POST";
+				case 0x37:
+					return "POSTNET";
+				case 0x38:
+					return "OCR";
+				case 0x39:
+					return "AZTEC_MESA";
+				case 0x3A:
+					return "CODE49";
+				case 0x3B:
+					return "CODABLOCK";
+				case 0x3C:
+					return "PLANET";
+				case 0x3D:
+					return "TLC39";
+				case 0x3E:
+					return "STRAIGHT2OF5";
+				case 0x3F:
+					return "CODE16K";
+				case 0x40:
+					return "DISCRETE2OF5";
+				case 0x41:
+					return "UK_PLESSEY";
+				case 0x42:
+					return "AZTEC_RUNES";
+				case 0x43:
+					return "USPS4CB";
+				case 0x44:
+					return "IDTAG";
+				default:
+					return "NOTAPPLICABLE";
+			}
+		}
+		/// <summary>
+		/// 바코드 이벤트 처리
+		/// </summary>
+		public event BacodeScanEventHandler BacodeScan
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { this._BacodeScanEventHandler += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { this._BacodeScanEventHandler -= value; }
+		}
+		private void GetData()
+		{
+			if (this._BacodeScanEventHandler != null)
+			{
+				ScanEventArgs kea = new ScanEventArgs();
+
+				byte[] scanBytesData = new byte[0x1000];
+				int byteDataLen = 0x1000;
+				int scanBytesLen = 0x1000;
+				byte symbology = 0;
+				StringBuilder scanStringData = new StringBuilder(1024);
+				int stringDataLen = scanStringData.Capacity;
+				int scanStringLen = 0;
+				int result = 0;
+				//use GetDecodeDataNTypeRaw
+				//if the call throws, use GetDecodeDataNType
+				try
+				{
+					result = this.m_barcode.GetDecodeDataNTypeRaw(scanBytesData, ref symbology,
+					byteDataLen, ref scanBytesLen);
+					if (result == (int)Cydevik.Barcode.Barcode.ReturnValues.SUCCESS)
+					{
+						kea.ScanData = Encoding.Default.GetString(scanBytesData,
+							0, scanBytesData.Length).Replace("\0", "").Trim();
+						kea.ScanType = GetBarcodeType(symbology);
+
+						if (this.SoundPlayUse)
+						{
+							Sound m_sound = new Sound(SoundFilePath);
+							m_sound.Play();
+						}
+					}
+					else
+					{
+						return;
+					}
+				}
+				//if the driver doesn't support GetDecodeDataNTypeRaw func
+				catch (Exception err)
+				{
+					if (m_barcode.GetDecodeDataNType(scanStringData, ref symbology,
+						stringDataLen, ref scanStringLen))
+					{
+						kea.ScanData = scanStringData.ToString();
+						kea.ScanType = GetBarcodeType(symbology);
+
+						if (this.SoundPlayUse)
+						{
+							Sound m_sound = new Sound(SoundFilePath);
+							m_sound.Play();
+						}
+					}
+					else
+					{
+						return;
+					}
+				}
+				_BacodeScanEventHandler(this, kea);
+			}
+		}
+		/// <summary>
+		/// Virtual Wedge 사용여부를 반환한다.
+		/// </summary>
+		/// <returns>사용시 true</returns>
+		public bool GetVirtualWedgeState()
+		{
+			if (this.m_barcode == null)
+				return false;
+
+			bool useVirtualWedge;
+			if (!this.isOpen)
+			{
+				useVirtualWedge = false;
+				if (!this.m_barcode.Open(true))
+				{
+					return false;
+				}
+
+				useVirtualWedge = this.m_barcode.GetVirtualWedge();
+				if (!this.m_barcode.Close())
+				{
+					return false;
+				}
+
+				return useVirtualWedge;
+			}
+			
+			bool ret = this.m_barcode.GetVirtualWedge();
+			return ret;
+		}
+		/// <summary>
+		/// Virtual Wedge 사용여부를 설정한다.
+		/// </summary>
+		/// <param name="useVirtualWedge">Virtual Wedge 사용여부</param>
+		/// <returns>성공시 true 실패시 false</returns>
+		public bool SetVirtualWedgeState(bool useVirtualWedge)
+		{
+			if (useVirtualWedge)
+			{
+				if (!this.isOpen)
+				{
+					//reconnect the barcode reader 
+					if (!this.m_barcode.Open(true))
+						return false;
+
+					if (this.m_barcode.SetVirtualWedge(true) != (uint)Barcode.ReturnValues.SUCCESS)
+						return false;
+
+					//save value to xml file
+					if (!this.m_barcode.XmlFileSave())
+						return false;
+
+					//close BarcodeReader
+					if (!this.m_barcode.Close())
+						return false;
+
+					//start barcode reader app
+					Thread.Sleep(500);
+					string windowspath = "";
+					if (Environment.OSVersion.Version.Minor == 0)
+						windowspath = "\\PocketStore";
+					else
+						windowspath = "\\ProgramStore";
+					FileInfo fi = new FileInfo(windowspath + "\\BarcodeApp.exe");
+					ProcessStartInfo psi = new ProcessStartInfo();
+					psi.Arguments = "";
+					psi.UseShellExecute = false;
+					psi.Verb = "";
+					psi.WorkingDirectory = "";
+					if (fi.Exists)
+						psi.FileName = windowspath + "\\BarcodeApp.exe";
+					else
+					{
+						FileInfo fi_2 = new FileInfo(windowspath + "\\program\\BarcodeApp.exe");
+						if (fi_2.Exists)
+							psi.FileName = windowspath + "\\program\\BarcodeApp.exe";
+						else
+							return false;
+					}
+					
+					try
+					{
+						Process p = Process.Start(psi);
+					}
+					catch (Exception err)
+					{
+
+					}
+				}
+				else
+				{
+					/// Program uses Virtual Wedge if this function call success
+					if (this.m_barcode.SetVirtualWedge(true) != (uint)Barcode.ReturnValues.SUCCESS)
+						return false;
+
+					//save value to xml file
+					if (!this.m_barcode.XmlFileSave())
+						return false;
+				}
+			}
+			else
+			{
+				if (!this.isOpen)
+				{
+					//make sure the barcode reader is not running
+					IntPtr hwnd = WCE_FindWindow(null, "BarcodeApp");
+					WCE_SendMessage(hwnd, WM_CLOSE, 0, 0);
+
+					//reconnect the barcode reader 
+					if (!this.m_barcode.Open(true))
+						return false;
+
+					if (this.m_barcode.SetVirtualWedge(false) != (uint)Barcode.ReturnValues.SUCCESS)
+						return false;
+
+					//save value to xml file
+					if (!this.m_barcode.XmlFileSave())
+						return false;
+
+					//close BarcodeReader
+					if (!this.m_barcode.Close())
+						return false;
+				}
+				else
+				{
+					if (this.m_barcode.SetVirtualWedge(false) != (uint)Barcode.ReturnValues.SUCCESS)
+						return false;
+
+					//save value to xml file
+					if (!this.m_barcode.XmlFileSave())
+						return false;
+				}
+
+				return true;
+			}
+
+			return true;
+		}
+		[DefaultValue("")]
+		[EditorBrowsable]
+		public string Prefix
+		{
+			get{return this._prefix;}
+			set
+			{
+				try
+				{
+					this._prefix = Convert.ToString(value);
+					if (m_barcode.SetPrefix(_prefix) != 0)
+						return;
+					m_barcode.UpdateSetting();
+					m_barcode.XmlFileSave();
+				}
+				catch(Exception err)
+				{}
+			}
+		}
+
+		[EditorBrowsable]
+		[DefaultValue("")]
+		public string Suffix
+		{
+			get{return this._Suffix;}
+			set
+			{
+				try
+				{
+					this._Suffix = Convert.ToString(value);
+					if (m_barcode.SetSuffix(_Suffix) != 0)
+						return;
+					m_barcode.UpdateSetting();
+					if (!m_barcode.XmlFileSave())
+						return;
+				}
+				catch(Exception err)
+				{
+
+				}
+			}
+
+		}
+		[EditorBrowsable]
+		[DefaultValue(@"barcode.wav")]
+		public string SoundFilePath
+		{
+			get 
+			{
+				if (_soundfilepath == string.Empty)
+				{ 
+					if (Environment.OSVersion.Version.Minor == 0)
+						_soundfilepath = "\\PocketStore\\data\\barcode.wav";
+					else
+						_soundfilepath = "\\ProgramStore\\data\\barcode.wav";
+				}
+				return this._soundfilepath; 
+			}
+			set
+			{
+				this._soundfilepath = Convert.ToString(value);
+			}
+		}
+		[EditorBrowsable]
+		[DefaultValue(true)]
+		public bool SoundPlayUse
+		{
+			get{return this._playsounduse;}
+			set
+			{
+				this._playsounduse = value;
+			}
+		}
+		[DefaultValue(true)]
+		[EditorBrowsable]
+		public bool ScanEnable
+		{
+			get{return this._scanenable;}
+			set
+			{
+				try
+				{
+					this._scanenable = value;
+					if (this.m_barcode.ScanEnable(this._scanenable))
+						return;
+					this.m_barcode.UpdateSetting();
+					this.m_barcode.XmlFileSave();
+				}
+				catch (Exception err){}
+			}
+		}
+		[DefaultValue(DecodeModes.TRIGGER)]
+		[EditorBrowsable]
+		public DecodeModes DecodeMode
+		{ 
+			get{return (DecodeModes)this._decodemode;}
+			set 
+			{
+				try
+				{
+					this._decodemode = Convert.ToByte(value);
+					if (this.m_barcode.SetDecodeMode(this._decodemode))
+						return;
+					this.m_barcode.UpdateSetting();
+					this.m_barcode.XmlFileSave();
+				}
+				catch (Exception err){}
+			}
+		}
+		[EditorBrowsable]
+		[DefaultValue("1000")]
+		public int TimeoutBetweenSymbol
+		{
+			get{return this._timeoutbetweensymbol;}
+			set
+			{
+				try
+				{
+					this._timeoutbetweensymbol = value;
+					if (!this.m_barcode.SetTimeoutBetweenSameSymbol(this._timeoutbetweensymbol))
+						return;
+					this.m_barcode.UpdateSetting();
+					this.m_barcode.XmlFileSave();
+				}
+				catch (Exception err){}
+			}
+		}
+		[DefaultValue("0")]
+		[EditorBrowsable]
+		public int DecodeOnTime
+		{
+			get{return this._decodeontime;}
+			set
+			{
+				try
+				{
+					this._decodeontime = value;
+					if (!this.m_barcode.SetDecodeOnTime(this._decodeontime))
+						return;
+					this.m_barcode.UpdateSetting();
+					this.m_barcode.XmlFileSave();
+				}
+				catch (Exception err){}
+			}
+		}
+		[DefaultValue(true)]
+		[EditorBrowsable]
+		public bool PushingTriggerMode
+		{
+			get{return this._pushingtriggermode;}
+			set
+			{
+				try
+				{
+					this._pushingtriggermode = value;
+					byte mode = 0;
+					if (this._pushingtriggermode)
+						mode = 1;
+					else
+						mode = 0;
+					if (!this.m_barcode.SetPushingTriggerMode(mode))
+						return;
+					this.m_barcode.UpdateSetting();
+					this.m_barcode.XmlFileSave();
+				}
+				catch (Exception err){}
+			}
+		}
+		/// <summary>
+		/// 트리거를 On/Off한다.
+		/// </summary>
+		public bool Trigger
+		{
+			get{return this.m_barcode.GetTriggerState();}
+			set
+			{
+				bool enable = value;
+
+				//turn the trigger on/off
+				m_barcode.SetTrigger(enable);
+			}
+		}
+
+
+		/// <summary>
+		/// API 버전
+		/// </summary>
+		public string APIVersion
+		{
+			get
+			{
+				if (strAPIVersion == string.Empty)
+				{
+					StringBuilder version = new StringBuilder();
+					if (m_barcode.GetRevision(Barcode.Revision.API, version))
+					{
+						strAPIVersion = version.ToString();
+					}
+					else
+					{
+						strAPIVersion = "0.0";
+					}
+				}
+
+				return strAPIVersion; 
+			}
+		}
+		/// <summary>
+		/// 디코더 버전
+		/// </summary>
+		public string DecoderVersion
+		{
+			get
+			{
+				if (strDecoderVersion == string.Empty)
+				{
+					StringBuilder version = new StringBuilder();
+					if (m_barcode.GetRevision(Barcode.Revision.DECODER, version))
+					{
+						strDecoderVersion = version.ToString();
+					}
+					else
+					{
+						strDecoderVersion = "0.0";
+					}
+				}
+
+				return strDecoderVersion; 
+			}
+		}
+		/// <summary>
+		/// 드라이버 버전
+		/// </summary>
+		public string DriverVersion
+		{
+			get
+			{
+				if (strDriverVersion == string.Empty)
+				{
+					StringBuilder version = new StringBuilder();
+					if (m_barcode.GetRevision(Barcode.Revision.DRIVER, version))
+					{
+						strDriverVersion = version.ToString();
+					}
+					else
+					{
+						strDriverVersion = "0.0";
+					}
+				}
+
+				return strDriverVersion; 
+			}
+		}
+
+
+		/// <summary>
+		/// Barcode 이벤트 Receiver
+		/// </summary>
+		public class MsgHandler : Microsoft.WindowsCE.Forms.MessageWindow
+		{
+			public const int WM_USER = 0x0400;
+			public const int WM_SCANTRIGGER = WM_USER + 0x2BE;
+			/// <summary>
+			/// 이벤트를 수신후 Barcode로 넘김
+			/// </summary>
+			private Barcode2D m_Barcode;
+
+			/// <summary>
+			/// constructor
+			/// </summary>
+			public MsgHandler(Barcode2D Barcode)
+			{
+				m_Barcode = Barcode;
+			}
+		
+			/// <summary>
+			/// Window메시지를 받을때 마다 호출됨.
+			/// </summary> 
+			protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message msg)
+			{
+				switch (msg.Msg)
+				{
+					case WM_SCANTRIGGER:
+						//process data here
+						if (m_Barcode != null)
+						{
+							m_Barcode.GetData();
+						}
+						break;
+				}
+			}
+		}
+		#region Component Designer generated code
+		protected override void Dispose( bool disposing)
+		{
+			if( disposing )
+			{
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );			
+		}
+		private void InitializeComponent()
+		{
+			components = new System.ComponentModel.Container();
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace ScannerNet
+{
+    public class ScannerDataArgs : EventArgs
+    {
+        private string stScanData;
+        private string stScanType;
+
+        public ScannerDataArgs(string stScanData, string stScanType)
+        {
+            this.stScanData = stScanData;
+            this.stScanType = stScanType;
+        }
+
+        public string ScanData
+        {
+            get { return this.stScanData; }
+        }
+
+        public string ScanType
+        {
+            get { return this.stScanType; }   
+        }
+    }
+}
