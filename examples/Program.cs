@@ -1,0 +1,18 @@
+using System;
+using System.Linq;
+
+/// <summary>Runs the example of the part named by the first argument with the other arguments.</summary>
+static class Program
+{
+    static void Main(string[] args)
+    {
+        string[] rest = args.Skip(1).ToArray();
+        switch (args.Length > 0 ? args[0] : "")
+        {
+            case "011": CompactCoreExample.Run(rest); break;
+            case "012": CompactFormsExample.Run(rest); break;
+            case "013": CalsaTixCoreExample.Run(rest); break;
+            default: Console.WriteLine("usage: Examples.exe PART [arguments]"); break;
+        }
+    }
+}
