@@ -9,6 +9,8 @@ static class Program
         string[] rest = args.Skip(1).ToArray();
         switch (args.Length > 0 ? args[0] : "")
         {
+            case "004": TerminalInfoExample.Run(rest); break;
+            case "010": ScannerNetExample.Run(rest); break;
             case "011": CompactCoreExample.Run(rest); break;
             case "012": CompactFormsExample.Run(rest); break;
             case "013": CalsaTixCoreExample.Run(rest); break;

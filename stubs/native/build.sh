@@ -1,0 +1,12 @@
+#!/bin/sh
+# Builds the native stand-ins (one C file each, see its top) into stubs/native/lib; the build
+# copies them beside every assembly. A spelling of a DLL name that differs only in case is a
+# library that loads the real one (dlsym finds the calls through it).
+set -e
+cd "$(dirname "$0")"
+mkdir -p lib
+so() { out=$1; shift; gcc -shared -fPIC -O1 -Wall -o "lib/$out" "$@" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' -lpthread; }
+alias_of() { gcc -shared -fPIC -x c /dev/null -o "lib/$1" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' "-l$2"; }
+so libcoredll.so coredll.c
+alias_of CoreDll.so coredll
+so libScanner.so Scanner.c -lcoredll

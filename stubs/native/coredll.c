@@ -1,0 +1,176 @@
+/*
+ * Stand-in for Windows CE's coredll.dll (also spelled CoreDll.dll): the calls the parts make.
+ * It keeps the table of windows: each Microsoft.WindowsCE.Forms.MessageWindow registers its
+ * window procedure here (StubCreateWindow) and gets a small positive handle. SendMessage and
+ * PostMessage call the window procedure at once (HWND_BROADCAST: every window); FindWindow finds
+ * a window by name or gives 0. RegisterHotKey records the key; StubKey(vk, down) presses or
+ * releases a hardware key and sends WM_HOTKEY to the window that registered it.
+ * KernelIoControl answers IOCTL_HAL_GET_DEVICEID, _UUID and _HWENTROPY with the bytes of
+ * STUB_DEVICEID, STUB_UUID or STUB_HWENTROPY (hex text), else of this machine's /etc/machine-id.
+ */
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <pthread.h>
+
+typedef intptr_t (*WNDPROC)(intptr_t hwnd, int32_t msg, intptr_t wParam, intptr_t lParam);
+
+#define MAX_WINDOWS 256
+#define MAX_HOTKEYS 64
+#define HWND_BROADCAST 0xFFFF
+#define WM_HOTKEY 0x0312
+#define MOD_KEYUP 0x1000
+
+static struct { WNDPROC proc; char name[64]; } windows[MAX_WINDOWS];
+static struct { intptr_t hwnd; int32_t id; uint32_t mod, vk; } hotkeys[MAX_HOTKEYS];
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+
+intptr_t StubCreateWindow(WNDPROC proc, const char *name)
+{
+    intptr_t hwnd = 0;
+    pthread_mutex_lock(&lock);
+    for (int i = 0; i < MAX_WINDOWS && !hwnd; i++)
+        if (!windows[i].proc) {
+            windows[i].proc = proc;
+            snprintf(windows[i].name, sizeof windows[i].name, "%s", name ? name : "");
+            hwnd = i + 1;
+        }
+    pthread_mutex_unlock(&lock);
+    return hwnd;
+}
+
+void StubDestroyWindow(intptr_t hwnd)
+{
+    pthread_mutex_lock(&lock);
+    if (hwnd > 0 && hwnd <= MAX_WINDOWS)
+        windows[hwnd - 1].proc = 0;
+    for (int i = 0; i < MAX_HOTKEYS; i++)
+        if (hotkeys[i].hwnd == hwnd)
+            hotkeys[i].hwnd = 0;
+    pthread_mutex_unlock(&lock);
+}
+
+static WNDPROC window(intptr_t hwnd)
+{
+    pthread_mutex_lock(&lock);
+    WNDPROC proc = hwnd > 0 && hwnd <= MAX_WINDOWS ? windows[hwnd - 1].proc : 0;
+    pthread_mutex_unlock(&lock);
+    return proc;
+}
+
+/* Called by the parts (32-bit message arguments) and by the other stand-ins. */
+intptr_t SendMessage(intptr_t hwnd, uint32_t msg, int32_t wParam, int32_t lParam)
+{
+    if ((hwnd & 0xFFFF) == HWND_BROADCAST) {
+        for (intptr_t h = 1; h <= MAX_WINDOWS; h++) {
+            WNDPROC proc = window(h);
+            if (proc)
+                proc(h, msg, wParam, lParam);
+        }
+        return 0;
+    }
+    WNDPROC proc = window(hwnd);
+    return proc ? proc(hwnd, msg, wParam, lParam) : 0;
+}
+
+int32_t PostMessage(intptr_t hwnd, uint32_t msg, int32_t wParam, int32_t lParam)
+{
+    if ((hwnd & 0xFFFF) != HWND_BROADCAST && !window(hwnd))
+        return 0;
+    SendMessage(hwnd, msg, wParam, lParam);
+    return 1;
+}
+
+intptr_t FindWindow(const char *className, const char *name)
+{
+    for (intptr_t h = 1; h <= MAX_WINDOWS; h++)
+        if (window(h) && name && name[0] && strcmp(windows[h - 1].name, name) == 0)
+            return h;
+    return 0;
+}
+
+uint32_t RegisterHotKey(intptr_t hwnd, int32_t id, uint32_t mod, uint32_t vk)
+{
+    if (!window(hwnd))
+        return 0;
+    pthread_mutex_lock(&lock);
+    int done = 0;
+    for (int i = 0; i < MAX_HOTKEYS && !done; i++)
+        if (!hotkeys[i].hwnd || (hotkeys[i].hwnd == hwnd && hotkeys[i].id == id)) {
+            hotkeys[i].hwnd = hwnd; hotkeys[i].id = id; hotkeys[i].mod = mod; hotkeys[i].vk = vk;
+            done = 1;
+        }
+    pthread_mutex_unlock(&lock);
+    return done;
+}
+
+uint32_t UnregisterHotKey(intptr_t hwnd, int32_t id)
+{
+    uint32_t found = 0;
+    pthread_mutex_lock(&lock);
+    for (int i = 0; i < MAX_HOTKEYS; i++)
+        if (hotkeys[i].hwnd == hwnd && hotkeys[i].id == id) {
+            hotkeys[i].hwnd = 0;
+            found = 1;
+        }
+    pthread_mutex_unlock(&lock);
+    return found;
+}
+
+/* Presses (down != 0) or releases the hardware key vk; a release is reported only to
+ * registrations made with MOD_KEYUP, as on the device. Returns how many windows were told. */
+int32_t StubKey(uint32_t vk, int32_t down)
+{
+    int told = 0;
+    for (int i = 0; i < MAX_HOTKEYS; i++) {
+        pthread_mutex_lock(&lock);
+        intptr_t hwnd = hotkeys[i].hwnd;
+        int32_t id = hotkeys[i].id;
+        uint32_t mod = hotkeys[i].mod;
+        pthread_mutex_unlock(&lock);
+        if (!hwnd || hotkeys[i].vk != vk || (!down && !(mod & MOD_KEYUP)))
+            continue;
+        uint32_t lo = down ? (mod & ~MOD_KEYUP) : mod;
+        SendMessage(hwnd, WM_HOTKEY, id, (int32_t)((vk << 16) | (lo & 0xFFFF)));
+        told++;
+    }
+    return told;
+}
+
+/* Fills out with the bytes of the hex text in the variable, else of /etc/machine-id. */
+static int identity(const char *variable, uint8_t *out, int size)
+{
+    char text[513] = "";
+    const char *value = getenv(variable);
+    if (value)
+        snprintf(text, sizeof text, "%s", value);
+    else {
+        FILE *f = fopen("/etc/machine-id", "r");
+        if (!f)
+            return -1;
+        if (!fgets(text, sizeof text, f))
+            text[0] = 0;
+        fclose(f);
+    }
+    int n = 0;
+    for (unsigned byte; n < size && sscanf(text + 2 * n, "%2x", &byte) == 1; n++)
+        out[n] = (uint8_t)byte;
+    return n;
+}
+
+int32_t KernelIoControl(uint32_t code, void *in, int32_t inSize, uint8_t *out, int32_t outSize, int32_t *returned)
+{
+    const char *variable;
+    switch (code) {
+    case 0x01010054: variable = "STUB_DEVICEID"; break;
+    case 0x01010034: variable = "STUB_UUID"; break;
+    case 0x010100F8: variable = "STUB_HWENTROPY"; break;
+    default: return 0;
+    }
+    int n = identity(variable, out, outSize);
+    if (n <= 0)
+        return 0;
+    *returned = n;
+    return 1;
+}
