@@ -10,6 +10,7 @@ static class Program
         switch (args.Length > 0 ? args[0] : "")
         {
             case "004": TerminalInfoExample.Run(rest); break;
+            case "005": SystemNetExample.Run(rest); break;
             case "010": ScannerNetExample.Run(rest); break;
             case "011": CompactCoreExample.Run(rest); break;
             case "012": CompactFormsExample.Run(rest); break;

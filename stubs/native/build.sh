@@ -10,3 +10,4 @@ alias_of() { gcc -shared -fPIC -x c /dev/null -o "lib/$1" -Llib -Wl,--no-as-need
 so libcoredll.so coredll.c
 alias_of CoreDll.so coredll
 so libScanner.so Scanner.c -lcoredll
+so libM3System.so M3System.c
