@@ -15,6 +15,7 @@ static class Program
             case "011": CompactCoreExample.Run(rest); break;
             case "012": CompactFormsExample.Run(rest); break;
             case "013": CalsaTixCoreExample.Run(rest); break;
+            case "014": CalsaTixFormsExample.Run(rest); break;
             default: Console.WriteLine("usage: Examples.exe PART [arguments]"); break;
         }
     }

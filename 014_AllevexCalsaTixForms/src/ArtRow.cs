@@ -125,7 +125,7 @@ namespace Allevex.CalsaTix.Forms
                 artName = value;
                 // An empty name sets lines1 to null, so the block takes no space. Any other value
                 // is wrapped now, at the current width less 10.
-                lines1 = artName == "" ? null : Allevex.CalsaTix.DataModule.DevideString(artName, Font, Width - 10, true);
+                lines1 = artName == "" ? null : Allevex.CalsaTix.Forms.DataModule.DevideString(artName, Font, Width - 10, true);
                 // UpdateRow runs on every assignment, so setting several properties resizes the
                 // row once for each of them.
                 UpdateRow();
@@ -143,7 +143,7 @@ namespace Allevex.CalsaTix.Forms
             set
             {
                 artBarcode = value;
-                lines2 = artBarcode == "" ? null : Allevex.CalsaTix.DataModule.DevideString(artBarcode, Font, Width - 10, true);
+                lines2 = artBarcode == "" ? null : Allevex.CalsaTix.Forms.DataModule.DevideString(artBarcode, Font, Width - 10, true);
                 UpdateRow();
             }
         }
@@ -158,7 +158,7 @@ namespace Allevex.CalsaTix.Forms
                 artPrice = value;
                 // The "Цена: " prefix is added only to a non-empty price, so an empty price hides
                 // the whole line.
-                lines3 = artPrice == "" ? null : Allevex.CalsaTix.DataModule.DevideString("Цена: " + artPrice, Font, Width - 10, true);
+                lines3 = artPrice == "" ? null : Allevex.CalsaTix.Forms.DataModule.DevideString("Цена: " + artPrice, Font, Width - 10, true);
                 UpdateRow();
             }
         }
@@ -173,7 +173,7 @@ namespace Allevex.CalsaTix.Forms
                 artAttr1Value = value;
                 // The text is built through the ArtAttr1Name getter, so an empty name shows as
                 // "A1". An empty value hides the block whatever its name.
-                lines4 = artAttr1Value == "" ? null : Allevex.CalsaTix.DataModule.DevideString(ArtAttr1Name + ": "+artAttr1Value, Font, Width - 10, true);
+                lines4 = artAttr1Value == "" ? null : Allevex.CalsaTix.Forms.DataModule.DevideString(ArtAttr1Name + ": "+artAttr1Value, Font, Width - 10, true);
                 UpdateRow();
             }
         }
@@ -187,7 +187,7 @@ namespace Allevex.CalsaTix.Forms
             set
             {
                 artAttr2Value = value;
-                lines5 = artAttr2Value == "" ? null : Allevex.CalsaTix.DataModule.DevideString(ArtAttr2Name + ": "+artAttr2Value, Font, Width - 10, true);
+                lines5 = artAttr2Value == "" ? null : Allevex.CalsaTix.Forms.DataModule.DevideString(ArtAttr2Name + ": "+artAttr2Value, Font, Width - 10, true);
                 UpdateRow();
             }
         }
@@ -202,7 +202,7 @@ namespace Allevex.CalsaTix.Forms
                 artAttr1Name = value;
                 // Rebuilds lines4 with the current value, so name and value can be set in either
                 // order with the same result.
-                lines4 = artAttr1Value == "" ? null : Allevex.CalsaTix.DataModule.DevideString(ArtAttr1Name + ": " + artAttr1Value, Font, Width - 10, true);
+                lines4 = artAttr1Value == "" ? null : Allevex.CalsaTix.Forms.DataModule.DevideString(ArtAttr1Name + ": " + artAttr1Value, Font, Width - 10, true);
                 UpdateRow();
             }
         }
@@ -214,7 +214,7 @@ namespace Allevex.CalsaTix.Forms
             set
             {
                 artAttr2Name = value;
-                lines5 = artAttr2Value == "" ? null : Allevex.CalsaTix.DataModule.DevideString(ArtAttr2Name + ": " + artAttr2Value, Font, Width - 10, true);
+                lines5 = artAttr2Value == "" ? null : Allevex.CalsaTix.Forms.DataModule.DevideString(ArtAttr2Name + ": " + artAttr2Value, Font, Width - 10, true);
                 UpdateRow();
             }
         }

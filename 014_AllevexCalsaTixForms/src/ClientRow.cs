@@ -50,11 +50,11 @@ namespace Allevex.CalsaTix.Forms
                 // assignment order does not matter. An empty ID leaves just the name.
                 if (clientID != "")
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(clientID + ". "+ clientName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(clientID + ". "+ clientName, Font, Width - 10, true);
                 }
                 else
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(clientName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(clientName, Font, Width - 10, true);
                 }
                 UpdateRow();
             }
@@ -69,11 +69,11 @@ namespace Allevex.CalsaTix.Forms
 
                 if (clientID != "")
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(clientID + ". " + clientName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(clientID + ". " + clientName, Font, Width - 10, true);
                 }
                 else
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(clientName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(clientName, Font, Width - 10, true);
                 }
                 UpdateRow();
             }
@@ -88,7 +88,7 @@ namespace Allevex.CalsaTix.Forms
                 clientBarcode = value;
                 // The "ШК: " prefix is added even when the barcode is empty, so unlike ArtRow an
                 // empty value does not hide this block.
-                lines2 = Allevex.CalsaTix.DataModule.DevideString("ШК: " + clientBarcode, Font, Width - 10, true);
+                lines2 = Allevex.CalsaTix.Forms.DataModule.DevideString("ШК: " + clientBarcode, Font, Width - 10, true);
                 UpdateRow();
             }
         }

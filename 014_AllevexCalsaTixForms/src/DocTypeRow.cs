@@ -50,11 +50,11 @@ namespace Allevex.CalsaTix.Forms
                 // ID and name in either order gives the same lines.
                 if (docTypeID!= "")
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(docTypeID + ". "+ docTypeName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(docTypeID + ". "+ docTypeName, Font, Width - 10, true);
                 }
                 else
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(docTypeName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(docTypeName, Font, Width - 10, true);
                 }
                 UpdateRow();
             }
@@ -75,11 +75,11 @@ namespace Allevex.CalsaTix.Forms
                 docTypeName = value;
                 if (docTypeID != "")
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(docTypeID + ". " + docTypeName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(docTypeID + ". " + docTypeName, Font, Width - 10, true);
                 }
                 else
                 {
-                    lines1 = Allevex.CalsaTix.DataModule.DevideString(docTypeName, Font, Width - 10, true);
+                    lines1 = Allevex.CalsaTix.Forms.DataModule.DevideString(docTypeName, Font, Width - 10, true);
                 }
                 UpdateRow();
             }
