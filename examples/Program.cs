@@ -9,8 +9,10 @@ static class Program
         string[] rest = args.Skip(1).ToArray();
         switch (args.Length > 0 ? args[0] : "")
         {
+            case "001": CydevikBarcodeExample.Run(rest); break;
             case "004": TerminalInfoExample.Run(rest); break;
             case "005": SystemNetExample.Run(rest); break;
+            case "006": TelviniaExample.Run(rest); break;
             case "010": ScannerNetExample.Run(rest); break;
             case "011": CompactCoreExample.Run(rest); break;
             case "012": CompactFormsExample.Run(rest); break;

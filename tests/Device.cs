@@ -14,6 +14,14 @@ static class Device
         Environment.SetEnvironmentVariable("STUB_BARCODE_TYPE", type);
     }
 
+    /// <summary>Starts a fresh log of what the stand-ins do to the world (sounds, motor, screen).</summary>
+    public static string Log()
+    {
+        string path = System.IO.Path.GetTempFileName();
+        Environment.SetEnvironmentVariable("STUB_DEVICE_LOG", path);
+        return path;
+    }
+
     public static int Key(uint vk, bool down)
     {
         return StubKey(vk, down ? 1 : 0);

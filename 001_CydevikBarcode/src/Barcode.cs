@@ -309,6 +309,11 @@ namespace Cydevik.Barcode
 			DRIVER = 2,
 		}
 
+		public enum ReturnValues : uint
+		{
+			SUCCESS = SC_SUCCESS,
+		}
+
 		
 		
 		const uint WM_CLOSE = 0x0010; // 16

@@ -573,7 +573,7 @@ namespace Pelbevik.TELVINIA
 				try
 				{
 					this._scanenable = value;
-					if (this.m_barcode.ScanEnable(this._scanenable))
+					if (!this.m_barcode.ScanEnable(this._scanenable))
 						return;
 					this.m_barcode.UpdateSetting();
 					this.m_barcode.XmlFileSave();
@@ -591,7 +591,7 @@ namespace Pelbevik.TELVINIA
 				try
 				{
 					this._decodemode = Convert.ToByte(value);
-					if (this.m_barcode.SetDecodeMode(this._decodemode))
+					if (!this.m_barcode.SetDecodeMode(this._decodemode))
 						return;
 					this.m_barcode.UpdateSetting();
 					this.m_barcode.XmlFileSave();

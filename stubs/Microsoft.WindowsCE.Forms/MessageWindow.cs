@@ -33,6 +33,11 @@ namespace Microsoft.WindowsCE.Forms
             hwnd = StubCreateWindow(procedure, null);
         }
 
+        ~MessageWindow()
+        {
+            Dispose();
+        }
+
         public IntPtr Hwnd
         {
             get { return hwnd; }

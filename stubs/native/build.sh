@@ -5,9 +5,13 @@
 set -e
 cd "$(dirname "$0")"
 mkdir -p lib
-so() { out=$1; shift; gcc -shared -fPIC -O1 -Wall -o "lib/$out" "$@" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' -lpthread; }
+so() { out=$1; shift; gcc -shared -fPIC -O1 -Wall -o "lib/$out" "$@" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' -lpthread -ldl; }
 alias_of() { gcc -shared -fPIC -x c /dev/null -o "lib/$1" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' "-l$2"; }
 so libcoredll.so coredll.c
-alias_of CoreDll.so coredll
+alias_of CoreDll.dll coredll
 so libScanner.so Scanner.c -lcoredll
 so libM3System.so M3System.c
+so libbbappapi.so bbappapi.c -lcoredll
+alias_of BBAppApi.dll bbappapi
+so libBBSysApi.so BBSysApi.c -lcoredll
+alias_of BBSysapi.DLL BBSysApi

@@ -5,13 +5,20 @@
  * PostMessage call the window procedure at once (HWND_BROADCAST: every window); FindWindow finds
  * a window by name or gives 0. RegisterHotKey records the key; StubKey(vk, down) presses or
  * releases a hardware key and sends WM_HOTKEY to the window that registered it.
+ * LoadLibrary/FreeLibrary load a stand-in beside this one (X.dll as libX.so).
+ * StubLog appends what a device stand-in does to the world (a sound played, the motor turned on)
+ * as a line to the file named by STUB_DEVICE_LOG, where examples and tests can read it.
  * KernelIoControl answers IOCTL_HAL_GET_DEVICEID, _UUID and _HWENTROPY with the bytes of
  * STUB_DEVICEID, STUB_UUID or STUB_HWENTROPY (hex text), else of this machine's /etc/machine-id.
  */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <stdarg.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include <pthread.h>
 
 typedef intptr_t (*WNDPROC)(intptr_t hwnd, int32_t msg, intptr_t wParam, intptr_t lParam);
@@ -173,4 +180,39 @@ int32_t KernelIoControl(uint32_t code, void *in, int32_t inSize, uint8_t *out, i
         return 0;
     *returned = n;
     return 1;
+}
+
+void StubLog(const char *format, ...)
+{
+    const char *path = getenv("STUB_DEVICE_LOG");
+    FILE *f = path ? fopen(path, "a") : 0;
+    if (!f)
+        return;
+    va_list args;
+    va_start(args, format);
+    vfprintf(f, format, args);
+    va_end(args);
+    fputc('\n', f);
+    fclose(f);
+}
+
+void *LoadLibrary(const char *name)
+{
+    Dl_info self;
+    char path[1024], base[256];
+    snprintf(base, sizeof base, "%s", name);
+    char *dot = strrchr(base, '.');
+    if (dot && strcasecmp(dot, ".dll") == 0)
+        *dot = 0;
+    if (!dladdr((void *)LoadLibrary, &self))
+        return 0;
+    snprintf(path, sizeof path, "%s", self.dli_fname);
+    char *slash = strrchr(path, '/');
+    snprintf(slash ? slash + 1 : path, sizeof path - (slash ? slash + 1 - path : 0), "lib%s.so", base);
+    return dlopen(path, RTLD_NOW);
+}
+
+int32_t FreeLibrary(void *module)
+{
+    return module && dlclose(module) == 0;
 }
