@@ -10,6 +10,7 @@ static class Program
         switch (args.Length > 0 ? args[0] : "")
         {
             case "001": CydevikBarcodeExample.Run(rest); break;
+            case "002": DecodeApiExample.Run(rest); break;
             case "004": TerminalInfoExample.Run(rest); break;
             case "005": SystemNetExample.Run(rest); break;
             case "006": TelviniaExample.Run(rest); break;

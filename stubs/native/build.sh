@@ -15,3 +15,4 @@ so libbbappapi.so bbappapi.c -lcoredll
 alias_of BBAppApi.dll bbappapi
 so libBBSysApi.so BBSysApi.c -lcoredll
 alias_of BBSysapi.DLL BBSysApi
+so libPM_DecodeApi.so PM_DecodeApi.c -lcoredll
