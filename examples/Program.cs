@@ -11,9 +11,12 @@ static class Program
         {
             case "001": CydevikBarcodeExample.Run(rest); break;
             case "002": DecodeApiExample.Run(rest); break;
+            case "003": ReaderExample.Run003(rest); break;
             case "004": TerminalInfoExample.Run(rest); break;
             case "005": SystemNetExample.Run(rest); break;
             case "006": TelviniaExample.Run(rest); break;
+            case "007": ReaderExample.Run007(rest); break;
+            case "008": ReaderExample.Run008(rest); break;
             case "010": ScannerNetExample.Run(rest); break;
             case "011": CompactCoreExample.Run(rest); break;
             case "012": CompactFormsExample.Run(rest); break;

@@ -13,7 +13,7 @@ public abstract class DecoderParamsAPI {
 	private static extern unsafe int SCAN_GetDecoderParams(
 		int hScanner, 
 		ushort* lpDecoder, 
-		DecoderParamsAPI.DecoderParams lpDecoderParams);
+		[In, Out] DecoderParamsAPI.DecoderParams lpDecoderParams);
 	
 	//Member Variables
 	private	bool	prvIsSupported;

@@ -16,3 +16,5 @@ alias_of BBAppApi.dll bbappapi
 so libBBSysApi.so BBSysApi.c -lcoredll
 alias_of BBSysapi.DLL BBSysApi
 so libPM_DecodeApi.so PM_DecodeApi.c -lcoredll
+so libReaderDllMobile.so ReaderDllMobile.c -lcoredll
+so libScnApi32.so ScnApi32.c

@@ -8,6 +8,8 @@
  * LoadLibrary/FreeLibrary load a stand-in beside this one (X.dll as libX.so).
  * StubLog appends what a device stand-in does to the world (a sound played, the motor turned on)
  * as a line to the file named by STUB_DEVICE_LOG, where examples and tests can read it.
+ * MultiByteToWideChar converts ANSI (Latin-1) bytes to UTF-16 with Windows' meaning: exactly the
+ * bytes given, a NUL among them included; it returns the characters written.
  * KernelIoControl answers IOCTL_HAL_GET_DEVICEID, _UUID and _HWENTROPY with the bytes of
  * STUB_DEVICEID, STUB_UUID or STUB_HWENTROPY (hex text), else of this machine's /etc/machine-id.
  */
@@ -215,4 +217,17 @@ void *LoadLibrary(const char *name)
 int32_t FreeLibrary(void *module)
 {
     return module && dlclose(module) == 0;
+}
+
+int32_t MultiByteToWideChar(uint32_t codePage, uint32_t flags, const uint8_t *in, int32_t inLength, uint16_t *out, int32_t outLength)
+{
+    if (inLength < 0)
+        inLength = (int32_t)strlen((const char *)in) + 1;
+    if (outLength == 0)
+        return inLength;
+    if (outLength < inLength)
+        return 0;
+    for (int32_t i = 0; i < inLength; i++)
+        out[i] = in[i];
+    return inLength;
 }
