@@ -17,6 +17,7 @@ static class Program
             case "006": TelviniaExample.Run(rest); break;
             case "007": ReaderExample.Run007(rest); break;
             case "008": ReaderExample.Run008(rest); break;
+            case "006-printer": TelviniaExample.RunPrinter(rest); break;
             case "010": ScannerNetExample.Run(rest); break;
             case "011": CompactCoreExample.Run(rest); break;
             case "012": CompactFormsExample.Run(rest); break;

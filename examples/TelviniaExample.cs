@@ -1,7 +1,8 @@
 using System;
 using Pelbevik.TELVINIA;
 
-/// <summary>006: the barcode reader's scan event for the label (STUB_BARCODE), and one GPS sentence.</summary>
+/// <summary>006: the barcode reader's scan event for the label (STUB_BARCODE), and one GPS sentence;
+/// RunPrinter prints a line and a barcode on the printer's paper.</summary>
 static class TelviniaExample
 {
     public static void Run(string[] args)
@@ -20,5 +21,17 @@ static class TelviniaExample
         gps.GGA_Parse(sentence);
         Console.WriteLine("GPS " + gps.strLatitude + " " + gps.Latdir + ", " + gps.strLongitude + " " + gps.Longdir
             + " = " + gps.dblLatitudeWGS84.ToString("F6") + ", " + gps.dblLongitudeWGS84.ToString("F6") + "; " + gps.SatelliteCount + " satellites");
+        }
+
+    public static void RunPrinter(string[] args)
+    {
+        Printer printer = new Printer();
+        if (!printer.Open(0))
+            return;
+        printer.PrintTextLine(args.Length > 0 ? args[0] : "Total: 12.50", Printer.Options.EMPHASIZE);
+        printer.PrintBarcode("4006381333931", 60, Printer.BarcodeWidth.Normal, Printer.BarcodeType.JAN13, Printer.BarcodeAlign.Center);
+        printer.WaitUntilPrintEnd();
+        printer.Close();
+        Console.WriteLine("Printed on " + Cydevik.Printer.Printer.Paper);
     }
 }

@@ -1071,6 +1071,7 @@ namespace Pelbevik.TELVINIA {
 
 
 					CaptureFileName = sPathName;
+					m_CameraParam.capture_file_name = new StringBuilder(sPathName);
 				}
 
 				uint nRes = m_Camera.Capture(ref m_CameraParam);

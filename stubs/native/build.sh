@@ -5,7 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 mkdir -p lib
-so() { out=$1; shift; gcc -shared -fPIC -O1 -Wall -o "lib/$out" "$@" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' -lpthread -ldl; }
+so() { out=$1; shift; gcc -shared -fPIC -O1 -Wall -Wno-format-truncation -o "lib/$out" "$@" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' -lpthread -ldl; }
 alias_of() { gcc -shared -fPIC -x c /dev/null -o "lib/$1" -Llib -Wl,--no-as-needed -Wl,-rpath,'$ORIGIN' "-l$2"; }
 so libcoredll.so coredll.c
 alias_of CoreDll.dll coredll
@@ -18,3 +18,4 @@ alias_of BBSysapi.DLL BBSysApi
 so libPM_DecodeApi.so PM_DecodeApi.c -lcoredll
 so libReaderDllMobile.so ReaderDllMobile.c -lcoredll
 so libScnApi32.so ScnApi32.c
+so libBBWLanCE.so BBWLanCE.c

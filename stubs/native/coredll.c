@@ -10,6 +10,10 @@
  * as a line to the file named by STUB_DEVICE_LOG, where examples and tests can read it.
  * MultiByteToWideChar converts ANSI (Latin-1) bytes to UTF-16 with Windows' meaning: exactly the
  * bytes given, a NUL among them included; it returns the characters written.
+ * The GDI calls Printer.cs makes: LocalAlloc/LocalFree (zeroed memory), CreateCompatibleDC,
+ * CreateDIBSection (real memory of the biSizeImage the header asks for, freed by DeleteObject),
+ * SelectObject, DeleteDC, ReleaseDC; BitBlt copies no pixels: reading them out of Mono's GDI+ is
+ * more than a stand-in does, so a DIB keeps what it was given (zeros).
  * KernelIoControl answers IOCTL_HAL_GET_DEVICEID, _UUID and _HWENTROPY with the bytes of
  * STUB_DEVICEID, STUB_UUID or STUB_HWENTROPY (hex text), else of this machine's /etc/machine-id.
  */
@@ -230,4 +234,55 @@ int32_t MultiByteToWideChar(uint32_t codePage, uint32_t flags, const uint8_t *in
     for (int32_t i = 0; i < inLength; i++)
         out[i] = in[i];
     return inLength;
+}
+
+void *LocalAlloc(uint32_t flags, uint32_t size) { return calloc(1, size ? size : 1); }
+void *LocalFree(void *memory) { free(memory); return 0; }
+
+#define DCS 64
+static intptr_t selected[DCS];
+static void *dibs[DCS];
+
+intptr_t CreateCompatibleDC(intptr_t dc)
+{
+    for (int i = 1; i < DCS; i++)
+        if (selected[i] == 0) {
+            selected[i] = -1;
+            return i;
+        }
+    return 0;
+}
+
+void DeleteDC(intptr_t dc) { if (dc > 0 && dc < DCS) selected[dc] = 0; }
+void ReleaseDC(intptr_t dc) { }
+
+void *CreateDIBSection(intptr_t dc, const uint32_t *header, uint32_t usage, void **bits, intptr_t section, uint32_t offset)
+{
+    for (int i = 0; i < DCS; i++)
+        if (!dibs[i]) {
+            dibs[i] = calloc(1, header[5] ? header[5] : 1);
+            *bits = dibs[i];
+            return dibs[i];
+        }
+    return 0;
+}
+
+intptr_t SelectObject(intptr_t dc, intptr_t object)
+{
+    if (dc <= 0 || dc >= DCS)
+        return 0;
+    intptr_t previous = selected[dc] == -1 ? 0 : selected[dc];
+    selected[dc] = object;
+    return previous;
+}
+
+int32_t BitBlt(intptr_t to, int x, int y, int w, int h, intptr_t from, int fx, int fy, uint32_t rop) { return 1; }
+
+void DeleteObject(void *object)
+{
+    for (int i = 0; i < DCS; i++)
+        if (object && dibs[i] == object) {
+            free(dibs[i]);
+            dibs[i] = 0;
+        }
 }
