@@ -13,7 +13,7 @@ public class ScannerNetTests : IDisposable
 
     public ScannerNetTests()
     {
-        Environment.SetEnvironmentVariable("STUB_SCAN_DELAY", "150");
+        Environment.SetEnvironmentVariable("STUB_SCAN_DELAY", "300");
         scanner.ScannerDataEvent += (sender, e) => { last = e; scanned.Set(); };
         Assert.True(scanner.Open());
         DECODER_PARAMS option = new DECODER_PARAMS();
@@ -33,7 +33,7 @@ public class ScannerNetTests : IDisposable
     {
         Device.Label(null, null);
         Assert.True(scanner.Read());
-        Assert.False(Device.Waits(scanned, 500));
+        Assert.False(Device.Waits(scanned, 700));
 
         Device.Label("4006381333931", "EAN13");
         Assert.True(scanner.Read());
@@ -54,7 +54,7 @@ public class ScannerNetTests : IDisposable
         Device.Label("CODE-2", "CODE39");
         scanner.Read();
         Assert.True(scanner.ReadCancel());
-        Assert.False(Device.Waits(scanned, 500));
+        Assert.False(Device.Waits(scanned, 700));
         StringBuilder type = new StringBuilder(32), data = new StringBuilder(2711);
         Assert.True(scanner.GetScanData(type, data));
         Assert.Equal("CODE-1", data.ToString());
@@ -68,7 +68,7 @@ public class ScannerNetTests : IDisposable
         Assert.True(scanner.RegHotKey(1, TriggerKey, false));
         Assert.Equal(1, Device.Key(TriggerKey, true));
         Device.Key(TriggerKey, false);
-        Assert.False(Device.Waits(scanned, 500));
+        Assert.False(Device.Waits(scanned, 700));
 
         Device.Key(TriggerKey, true);
         Assert.True(Device.Waits(scanned));
@@ -99,7 +99,7 @@ public class ScannerNetTests : IDisposable
         Device.Key(TriggerKey, true);
         Thread.Sleep(200);
         scanned.Reset();
-        Assert.False(Device.Waits(scanned, 500));
+        Assert.False(Device.Waits(scanned, 700));
     }
 
     [Fact]

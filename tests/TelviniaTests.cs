@@ -136,10 +136,10 @@ public class TelviniaTests
         vibrator.Vibrate();
         vibrator.Stop();
         Assert.Equal(new[] { "motor on", "motor off" }, Lines(log));
-        vibrator.Vibrate(100);
-        Thread.Sleep(50);
+        vibrator.Vibrate(400);
+        Thread.Sleep(150);
         Assert.Equal("motor on", Lines(log).Last());
-        Thread.Sleep(300);
+        Thread.Sleep(800);
         Assert.Equal(new[] { "motor on", "motor off", "motor on", "motor off" }, Lines(log));
     }
 
