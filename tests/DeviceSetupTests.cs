@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using DEVICE_SETUP;
@@ -58,6 +59,44 @@ public class DeviceSetupTests
         XmlDocument doc = new XmlDocument();
         doc.LoadXml(config);
         return (XmlElement)doc.SelectSingleNode("//*[@strName='" + name + "']");
+    }
+
+    [Fact]
+    public void MainAppliesAPreviousConfigurationAndPrintsTheNewOneOnOk()
+    {
+        frmMain first = Open();
+        Find<TreeView>(first).SelectedNode = Node(first, "Beep");
+        Find<ComboBox>(first).SelectedItem = "Off";
+        string previous = Path.GetTempFileName();
+        File.WriteAllText(previous, Ok(first));
+
+        TreeNode[] shown = null;
+        EventHandler idle = null;
+        idle = delegate
+        {
+            Application.Idle -= idle;
+            Form form = Application.OpenForms[0];
+            shown = All(Find<TreeView>(form).Nodes[0]);
+            Find<System.Windows.Forms.Button>(form, b => b.Text == "&OK").PerformClick();
+        };
+        Application.Idle += idle;
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            typeof(frmMain).Assembly.GetType("Mobile.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { new[] { "sample/scanner.xml", previous, "4" } });
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.DoesNotContain(shown, n => n.Text == "Suffix");
+        string[] lines = output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+        Assert.Equal("Closing with: Finish", lines[0]);
+        Assert.Equal("Off", Element(lines[1], "Beep").GetAttribute("strValue"));
+        Assert.Null(Element(lines[1], "Suffix"));
     }
 
     [Fact]
