@@ -23,8 +23,7 @@ public class CalsaTixFormsTests
 
     static int LineHeight(Control row)
     {
-        using (Graphics g = row.CreateGraphics())
-            return Convert.ToInt32(g.MeasureString("Test", row.Font).Height);
+        return Convert.ToInt32(MeasureLine(row));
     }
 
     static T Row<T>(T row) where T : RowControl
