@@ -128,16 +128,18 @@ public class CydevikBarcodeTests : IDisposable
         Assert.True(reader.ScanEnable(false));
         Device.Label("456", Barcode.CODE128.ToString());
         reader.SetTrigger(true);
-        reader.GetDecodeData(text, 64, ref size);
-        Assert.Equal("<[123]>", text.ToString());
+        Assert.False(reader.GetDecodeData(text, 64, ref size));
+        Assert.Equal(Barcode.SC_ERR_NOBUFFER, reader.GetLastError());
     }
 
     [Fact]
     public void ImagerSettingsAndStream()
     {
-        Barcode.ExposureSettings exposure = new Barcode.ExposureSettings { Exposure = 100, Gain = 2 };
+        Barcode.ExposureSettings exposure = new Barcode.ExposureSettings { Exposure = 320, MaxExposure = 800, Gain = 3, MaxGain = 8, FixedFrameRate = 15 };
         Assert.Equal(0u, reader.ImagerSetExposureSettings(exposure));
-        Assert.Equal(0u, reader.ImagerGetExposureSettings(exposure));
+        Barcode.ExposureSettings readBack = new Barcode.ExposureSettings();
+        Assert.Equal(0u, reader.ImagerGetExposureSettings(ref readBack));
+        Assert.Equal(exposure, readBack);
         Assert.Equal(0u, reader.ImagerSetDecodeMode(Barcode.DECODE_QUICK_OMNI));
         Assert.Equal(0u, reader.ImagerSetScanningLightMode(Barcode.SCAN_AIMER_ON));
         Assert.True(reader.SetInverseMode(true));

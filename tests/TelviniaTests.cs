@@ -188,8 +188,13 @@ public class TelviniaTests
         Assert.Equal("M", gps.AltUnit);
         Assert.Equal(37.387458, gps.dblLatitudeWGS84, 5);
         Assert.Equal(121.972360, gps.dblLongitudeWGS84, 5);
+        gps.GGA_Parse(Nmea("GPGGA,123519,3745.1234,N,12311.1200,W,1,08,0.9,545.4,M,46.9,M,,"));
+        Assert.Equal("37°45′07.40″", gps.strLatitude);
+        Assert.Equal("123° 11′ 07.20″", gps.strLongitude);
 
-        gps.RMC_Parse(Nmea("GPRMC,123519,A,3723.2475,N,12158.3416,W,022.4,084.4,230394,003.1,W,A"));
+        gps.RMC_Parse(Nmea("GPRMC,123519,A,3745.0000,N,01131.000,E,022.4,084.4,230394,003.1,W,A"));
+        Assert.Equal("37°45′00.00″", gps.strLatitude);
+        Assert.Equal("011° 31′ 00.00″", gps.strLongitude);
         Assert.Equal(new DateTime(2094, 3, 23, 12, 35, 19), gps.UTCDateTime);
         Assert.Equal("A", gps.PositionFixChar);
         Assert.Equal(22.4, gps.Speed);

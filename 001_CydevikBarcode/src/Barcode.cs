@@ -24,7 +24,7 @@ namespace Cydevik.Barcode
 		[DllImport("bbappapi.dll", EntryPoint="BBBarcodeSymbologyAllEnable")]
 		unsafe extern static uint _BBBarcodeSymbologyAllEnable(int barcodeHandle);
 		[DllImport("bbappapi.dll", EntryPoint="BBBarcodeImagerGetExposureSettings")]
-		unsafe extern static uint _BBBarcodeImagerGetExposureSettings(int barcodeHandle, ExposureSettings exposure);
+		unsafe extern static uint _BBBarcodeImagerGetExposureSettings(int barcodeHandle, ref ExposureSettings exposure);
 		[DllImport("bbappapi.dll", EntryPoint="BBBarcodeImagerSetExposureSettings")]
 		unsafe extern static uint _BBBarcodeImagerSetExposureSettings(int barcodeHandle, ExposureSettings exposure);
 		[DllImport("bbappapi.dll", EntryPoint="BBBarcodeImagerSetDecodeMode")]
@@ -435,14 +435,14 @@ namespace Cydevik.Barcode
 			return m_unLastError;
 		}
 
-		public uint ImagerGetExposureSettings( ExposureSettings exposure )
+		public uint ImagerGetExposureSettings( ref ExposureSettings exposure )
 		{
 			if(!IsOpened())
 			{
 				m_unLastError = SC_ERR_NOHANDLEGRABBER;
 				return m_unLastError;
 			}
-			m_unLastError = _BBBarcodeImagerGetExposureSettings( m_nBarcodeHandle, exposure );
+			m_unLastError = _BBBarcodeImagerGetExposureSettings( m_nBarcodeHandle, ref exposure );
 			return m_unLastError;
 		}
 

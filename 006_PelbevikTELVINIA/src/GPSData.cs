@@ -209,7 +209,7 @@ namespace Pelbevik.TELVINIA
 
 					string latitude_str = latitudestring.Split('.')[0];
 					string latitude_f_str = latitudestring.Split('.')[1];
-					double double_latitidb = double.Parse(latitude_f_str, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					double double_latitidb = double.Parse("0." + latitude_f_str, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
 					string minute_str = latitude_str.Substring(latitude_str.Length - 2);
 					latitude_str = latitude_str.Remove(latitude_str.Length - 2, 2);
@@ -219,9 +219,9 @@ namespace Pelbevik.TELVINIA
 						minute_str = "0";
 
 					strLatitude = latitude_str + "°" + minute_str + "′";
-					double_latitidb *= 60;
-					strLatitude += double_latitidb.ToString("F0").Substring(0, 2) + ".";
-					strLatitude += double_latitidb.ToString("F0").Substring(2, 2) + "″";
+					double_latitidb *= 6000;
+					strLatitude += double_latitidb.ToString("0000").Substring(0, 2) + ".";
+					strLatitude += double_latitidb.ToString("0000").Substring(2, 2) + "″";
 				}
 				Latdir = latdir;
 
@@ -238,7 +238,7 @@ namespace Pelbevik.TELVINIA
 
 					string latitude_str2 = latitudestring2.Split('.')[0];
 					string latitude_f_str2 = latitudestring2.Split('.')[1];
-					double double_latitidb2 = double.Parse(latitude_f_str2, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					double double_latitidb2 = double.Parse("0." + latitude_f_str2, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
 					string minute_str2 = latitude_str2.Substring(latitude_str2.Length - 2);
 					latitude_str2 = latitude_str2.Remove(latitude_str2.Length - 2, 2);
@@ -248,9 +248,9 @@ namespace Pelbevik.TELVINIA
 						minute_str2 = "0";
 
 					strLongitude = latitude_str2 + "° " + minute_str2 + "′ ";
-					double_latitidb2 *= 60;
-					strLongitude += double_latitidb2.ToString("F0").Substring(0, 2) + ".";
-					strLongitude += double_latitidb2.ToString("F0").Substring(2, 2) + "″";
+					double_latitidb2 *= 6000;
+					strLongitude += double_latitidb2.ToString("0000").Substring(0, 2) + ".";
+					strLongitude += double_latitidb2.ToString("0000").Substring(2, 2) + "″";
 				}
 				Longdir = latdir2;
 
@@ -347,7 +347,7 @@ namespace Pelbevik.TELVINIA
 
 					string latitude_str = t_latstr.Split('.')[0];
 					string latitude_f_str = t_latstr.Split('.')[1];
-					double double_latitidb = double.Parse(latitude_f_str, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					double double_latitidb = double.Parse("0." + latitude_f_str, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
 					string minute_str = latitude_str.Substring(latitude_str.Length - 2);
 					latitude_str = latitude_str.Remove(latitude_str.Length - 2, 2);
@@ -357,9 +357,9 @@ namespace Pelbevik.TELVINIA
 						minute_str = "0";
 
 					strLatitude = latitude_str + "°" + minute_str + "′";
-					double_latitidb *= 60;
-					strLatitude += double_latitidb.ToString("F0").Substring(0, 2) + ".";
-					strLatitude += double_latitidb.ToString("F0").Substring(2, 2) + "″";
+					double_latitidb *= 6000;
+					strLatitude += double_latitidb.ToString("0000").Substring(0, 2) + ".";
+					strLatitude += double_latitidb.ToString("0000").Substring(2, 2) + "″";
 				}
 				Latdir = t_latdir;
 
@@ -375,7 +375,7 @@ namespace Pelbevik.TELVINIA
 
 					string latitude_str2 = t_lonstr.Split('.')[0];
 					string latitude_f_str2 = t_lonstr.Split('.')[1];
-					double double_latitidb2 = double.Parse(latitude_f_str2, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					double double_latitidb2 = double.Parse("0." + latitude_f_str2, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
 					string minute_str2 = latitude_str2.Substring(latitude_str2.Length - 2);
 					latitude_str2 = latitude_str2.Remove(latitude_str2.Length - 2, 2);
@@ -385,9 +385,9 @@ namespace Pelbevik.TELVINIA
 						minute_str2 = "0";
 
 					strLongitude = latitude_str2 + "° " + minute_str2 + "′ ";
-					double_latitidb2 *= 60;
-					strLongitude += double_latitidb2.ToString("F0").Substring(0, 2) + ".";
-					strLongitude += double_latitidb2.ToString("F0").Substring(2, 2) + "″";
+					double_latitidb2 *= 6000;
+					strLongitude += double_latitidb2.ToString("0000").Substring(0, 2) + ".";
+					strLongitude += double_latitidb2.ToString("0000").Substring(2, 2) + "″";
 				}
 				Longdir = t_londir;
 

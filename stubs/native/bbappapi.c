@@ -8,8 +8,9 @@
  * a trigger (BBBarcodeSetTrigger
  * on) with scanning enabled reads the label under the scanner, STUB_BARCODE, whose symbology is
  * STUB_BARCODE_TYPE (001's symbology byte, decimal); a disabled symbology or no label reads
- * nothing. The data it gives is preamble + prefix + label + suffix + postamble; the client window
- * set by BBBarcodeSetClientHandle is then sent the notify message (WM_USER + 0x2BE unless set).
+ * nothing, and leaves no data from an earlier read. The data it gives is preamble + prefix +
+ * label + suffix + postamble; the client window set by BBBarcodeSetClientHandle is then sent
+ * the notify message (WM_USER + 0x2BE unless set).
  * The imager's size and the revision texts are the stand-in's own identity; a stream capture
  * writes a grey 24-bit BMP of the size asked. BBSoundInit fails for a file that does not exist or
  * is not a WAV file; a played sound and a toggled screen are logged through StubLog.
@@ -121,8 +122,7 @@ FLAG(BBBarcodeImagerSetExposureSettings, exposure, ExposureSettings)
 
 uint32_t BBBarcodeGetDecodeMode(int h, uint8_t *mode) { READER(h); *mode = r->decodeMode; return SC_SUCCESS; }
 uint32_t BBBarcodeGetVolumeMode(int h, int32_t *mode) { READER(h); *mode = r->volumeMode; return SC_SUCCESS; }
-/* The structure is passed by value, so what it holds cannot reach the caller. */
-uint32_t BBBarcodeImagerGetExposureSettings(int h, ExposureSettings exposure) { READER(h); return SC_SUCCESS; }
+uint32_t BBBarcodeImagerGetExposureSettings(int h, ExposureSettings *exposure) { READER(h); *exposure = r->exposure; return SC_SUCCESS; }
 BOOL BBBarcodeGetVirtualWedge(int h) { Reader *r = reader(h); return r && r->wedge; }
 BOOL BBBarcodeGetTriggerState(int h) { Reader *r = reader(h); return r && r->trigger; }
 BOOL BBBarcodeXmlFileSave(int h)
@@ -152,6 +152,8 @@ uint32_t BBBarcodeSetTrigger(int h, BOOL on)
 {
     READER(h);
     r->trigger = on;
+    if (on)
+        r->dataLength = 0;
     const char *label = getenv("STUB_BARCODE"), *type = getenv("STUB_BARCODE_TYPE");
     uint8_t symbology = type ? (uint8_t)atoi(type) : 0;
     if (!on || !r->scanEnabled || !label || (symbology >= 17 && !r->param[symbology]))
