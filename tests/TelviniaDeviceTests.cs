@@ -90,6 +90,9 @@ public class TelviniaDeviceTests
         Assert.Equal("Office", wlan.SSID);
         wlan.Connect(cafe, "1", "", false, WLan_Security.TLS, "user", "pass", true);
         Assert.Equal("Cafe", wlan.SSID);
+        Environment.SetEnvironmentVariable("STUB_WLAN_NETWORKS", "Warehouse-North-Dock|00:11:22:33:44:66|-60|1|open|disabled");
+        wlan.Connect("Warehouse-North-Dock", "open", "disabled", "");
+        Assert.Equal("Warehouse-North-Dock", wlan.SSID);
         wlan.Disconnect();
         Assert.Equal("", wlan.SSID);
     }
@@ -120,8 +123,8 @@ public class TelviniaDeviceTests
         Assert.Equal(Printer.SUCCESS, printer.FeedUntilMark());
         Assert.True(printer.Close());
         Assert.Equal(Printer.ERROR_NOT_OPENED, printer.WaitUntilPrintEnd());
-        Assert.Equal(new[] { "[density 6]", "[line spacing 30]", "[character set 1, font 0]", "Total: 12.50", "",
-            "[barcode 0x43 4006381333931]", "[bitmap " + bitmap + " 62 bytes]", "[feed to mark]" }, File.ReadAllLines(paper));
+        Assert.Equal(new[] { "[density 6]", "[line spacing 30]", "[character set 1, font 0]", "[option 0x01]Total: 12.50", "",
+            "[barcode 0x43 4006381333931 height 60 width 3 align 0x02]", "[bitmap " + bitmap + " 62 bytes option 0x02]", "[feed to mark]" }, File.ReadAllLines(paper));
     }
 
     [Fact]
@@ -136,7 +139,16 @@ public class TelviniaDeviceTests
         printer.Close();
         long size = new FileInfo("/Temp/TempPrint.bmp").Length;
         Assert.Equal(((40 + 31) / 32 * 4) * 16 + 62, size);
-        Assert.Equal("[bitmap \\Temp\\TempPrint.bmp " + size + " bytes]", File.ReadAllLines(paper).Last());
+        Assert.Equal("[bitmap \\Temp\\TempPrint.bmp " + size + " bytes option 0x00]", File.ReadAllLines(paper).Last());
+
+        // The test host forgives a fault in a finalizer; a program that prints a Bitmap does not.
+        string program = "var printer = new Pelbevik.TELVINIA.Printer(); printer.Open(0); printer.PrintBitmap(new System.Drawing.Bitmap(40, 8), Pelbevik.TELVINIA.Printer.Options.DEFAULT); GC.Collect(); GC.WaitForPendingFinalizers();";
+        using (System.Diagnostics.Process run = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "-r:006_PelbevikTELVINIA.dll -r:System.Drawing.dll -e \"" + program + "\"")
+            { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }))
+        {
+            run.WaitForExit();
+            Assert.Equal(0, run.ExitCode);
+        }
     }
 
     static Pelbevik.TELVINIA.Camera Camera(uint moduleType, Form form)
@@ -224,6 +236,8 @@ public class TelviniaDeviceTests
             Assert.Equal(Path.GetFileName(camera.CaptureFileName.Replace('\\', '/')), Path.GetFileName(stamped));
             using (Image picture = Image.FromStream(new MemoryStream(File.ReadAllBytes(stamped))))
                 Assert.Equal(new Size(1200, 1600), picture.Size);
+            camera.CaptureFilePath = Path.Combine(folder, "not-made");
+            camera.PreviewCapture();
             camera.Close();
 
             Pelbevik.TELVINIA.Camera bm500 = Camera(1, form);

@@ -514,7 +514,8 @@ namespace Pelbevik.TELVINIA
         {
             try
             {
-                IntPtr DC = Graphics.FromImage(bitmap).GetHdc();
+                Graphics graphics = Graphics.FromImage(bitmap);
+                IntPtr DC = graphics.GetHdc();
                 IntPtr MemDC = CreateCompatibleDC(DC);
                 BITMAPINFOHEADER bmi = new BITMAPINFOHEADER();
                 bmi.biSize = Convert.ToUInt32(Marshal.SizeOf(bmi));
@@ -571,6 +572,8 @@ namespace Pelbevik.TELVINIA
                 DeleteObject(SelectObject(MemDC, objBM));
                 DeleteDC(MemDC);
                 ReleaseDC(DC);
+                graphics.ReleaseHdc(DC);
+                graphics.Dispose();
                 return true;
             }
             catch

@@ -174,7 +174,7 @@ namespace Pelbevik.TELVINIA
             {
                 try
                 {
-                    StringBuilder szSSID = new StringBuilder();
+                    StringBuilder szSSID = new StringBuilder(33);
                     BBGetSSID(szSSID);
                     return szSSID.ToString();
                 }

@@ -2,7 +2,8 @@
 // 006_PelbevikTELVINIA: only the members Camera.cs calls. Each setting it is given, and each
 // preview change, is logged as a line in the file named by STUB_DEVICE_LOG; Capture writes a JPEG
 // of capture_width x capture_height to capture_file_name, at the quality set, in the grey of the
-// brightness set (inverted with the negative effect).
+// brightness set (inverted with the negative effect); it gives an error code where the file
+// cannot be made.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -14,6 +15,7 @@ namespace Cydevik.Camera
     public class Camera
     {
         const uint ERROR_NOT_OPENED = 1;
+        const uint ERROR_SAVE_FAILED = 2;
 
         bool opened;
         bool strobe;
@@ -78,9 +80,18 @@ namespace Cydevik.Camera
             int grey = (int)Math.Min(255, p.brightness);
             if (p.ef_mode == Pelbevik.TELVINIA.Camera.enumEffect.Negative)
                 grey = 255 - grey;
+            FileStream file;
+            try
+            {
+                file = File.Create(p.capture_file_name.ToString());
+            }
+            catch (IOException)
+            {
+                return ERROR_SAVE_FAILED;
+            }
             using (Bitmap picture = new Bitmap((int)p.capture_width, (int)p.capture_height))
             using (Graphics g = Graphics.FromImage(picture))
-            using (FileStream file = File.Create(p.capture_file_name.ToString()))
+            using (file)
             {
                 g.Clear(Color.FromArgb(grey, grey, grey));
                 ImageCodecInfo jpeg = Array.Find(ImageCodecInfo.GetImageEncoders(), c => c.FormatID == ImageFormat.Jpeg.Guid);

@@ -24,7 +24,7 @@ int BBWlanEnable(void) { radio = 1; return 1; }
 int BBWlanDisable(void) { radio = 0; ssid[0] = bssid[0] = 0; return 1; }
 int32_t BBGetWLanStatus(void) { return radio; }
 void BBGetFirstWirelessNetworkCard(char *name) { strcpy(name, "STUBWLAN1"); }
-void BBGetSSID(char *out) { snprintf(out, 16, "%s", ssid); }
+void BBGetSSID(char *out) { snprintf(out, 33, "%s", ssid); }
 void BBGetMACAddress(char *out) { snprintf(out, 20, "%s", bssid); }
 
 static void networks(char *out)
