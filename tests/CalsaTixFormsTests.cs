@@ -201,7 +201,10 @@ public class CalsaTixFormsTests
             form.Controls.Add(setup);
             form.Controls.Add(menu);
             form.Show();
-            Assert.Equal("Настройки", setup.Controls.OfType<Label>().Single().Text);
+            Label title = setup.Controls.OfType<Label>().Single();
+            Assert.Equal("Настройки", title.Text);
+            Assert.Equal(new System.Drawing.Size(181, 229), setup.Size);
+            Assert.Equal(new System.Drawing.Size(181, 20), title.Size);
             Allevex.Compact.Forms.Button general = menu.Controls.OfType<Allevex.Compact.Forms.Button>().Single();
             Assert.Equal("Общие", general.Text);
             Assert.True(general.Visible);

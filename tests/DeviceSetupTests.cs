@@ -202,6 +202,24 @@ public class DeviceSetupTests
             Assert.Equal("#", Find<TextBox>(form).Text);
         }
 
+        frmMain unchecking = Open();
+        Node(unchecking, "Scanner").Checked = false;
+        using (frmMain form = Open(Ok(unchecking)))
+        {
+            Assert.False(Node(form, "Scanner").Checked);
+            Assert.Equal("False", Element(Ok(form), "Scanner").GetAttribute("strChecked"));
+        }
+
+        XmlElement timeout = Element(saved, "Timeout (s)");
+        timeout.SetAttribute("strValue", "-3");
+        timeout.SetAttribute("strValueNum", "-3");
+        frmMain clamped = new frmMain(Description.Replace("MIN=\"1\"", "MIN=\"0\""), "scanner.xml", null);
+        clamped.SetStrConfig(timeout.OwnerDocument.OuterXml);
+        clamped.Show();
+        Find<TreeView>(clamped).SelectedNode = Node(clamped, "Timeout (s)");
+        Assert.Equal(0, Find<NumericUpDown>(clamped).Value);
+        Assert.Equal("0", Element(Ok(clamped), "Timeout (s)").GetAttribute("strValueNum"));
+
         string unknown = saved.Replace("strId=\"1\"", "strId=\"99\"");
         Assert.False(first.validateConfigurationString(unknown));
         Assert.False(first.validateConfigurationString("<ROOT"));

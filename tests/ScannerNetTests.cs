@@ -129,6 +129,11 @@ public class ScannerNetTests : IDisposable
         scanner.GetCODE39(out code39Back);
         Assert.Equal(code39, code39Back);
 
+        CODE128_PARAMS code128 = new CODE128_PARAMS(true, false, "FNC1-AS-TEXT-29", 5, 48), code128Back;
+        Assert.True(scanner.SetCODE128(ref code128));
+        scanner.GetCODE128(out code128Back);
+        Assert.Equal(code128, code128Back);
+
         CODE25_PARAMS code25 = new CODE25_PARAMS { bITF14 = true, bXCD = true, nMaxLen = 14 }, code25Back;
         scanner.SetCODE25(ref code25);
         scanner.GetCODE25(out code25Back);

@@ -43,7 +43,7 @@ namespace Allevex.CalsaTix.Forms
             // SetupForm
             // 
             AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
-            AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             Controls.Add(TitleLabel);
             Name = "SetupForm";
             Size = new System.Drawing.Size(181, 229);

@@ -90,6 +90,7 @@ public class NumericParameter : EditedParameter
 																editor.Minimum = min;
 																editor.Maximum = max;
 																editor.Value = Math.Min(max, Math.Max(min, Decimal.Parse(current)));
+																SetValue(editor.Value.ToString());
 															}
 } //class
 

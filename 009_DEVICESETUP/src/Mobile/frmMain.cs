@@ -655,7 +655,7 @@ internal class frmMain : System.Windows.Forms.Form
 
 	/// <summary>
 	/// Rebuilds tv from the document root; the root needs a NAME attribute and goes into
-	/// parametersTable only when its node is a Parameter, never into foldersTable. After the nodes
+	/// parametersTable when its node is a Parameter, else into foldersTable. After the nodes
 	/// are added, the lists are rebuilt and every folder and leaf starts checked.
 	/// </summary>
 	protected void ScannerSetupToTreeView(XmlDocument document,  TreeView tv)
@@ -671,6 +671,10 @@ internal class frmMain : System.Windows.Forms.Form
 																	if (newNode.Tag is DEVICE_SETUP.Parameter)
 																		{
 																			AddParameterToTable(newNode.Tag as DEVICE_SETUP.Parameter);
+																		}
+																	else 
+																		{
+																			AddFolderToTable(newNode.Tag as DEVICE_SETUP.SetupNode);
 																		}
 																}
 															catch(Exception ex) 
