@@ -180,5 +180,6 @@ public class ReaderTests : IDisposable
         Assert.Equal(20, again.MaximumLength);
         Assert.Equal(4, new DecoderParamsBasic(scanner, DecoderTypes.CODE128, "Code 128").MinimumLength);
         Assert.Equal(4, new DecoderParamsBasic(new Bravitor.Barcode.Reader(42), DecoderTypes.CODE39, "Code 39").MinimumLength);
+        Assert.False(new DecoderParamsBasic(new Bravitor.Barcode.Reader(0), DecoderTypes.CODE39, "Code 39").IsSupported);
     }
 }

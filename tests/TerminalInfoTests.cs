@@ -12,7 +12,7 @@ public class TerminalInfoTests
         Environment.SetEnvironmentVariable("STUB_UUID", "DEADBEEF");
         try
         {
-            Assert.Equal("00112233445566778899AABBCCDDEEFF", info.DEVICEID);
+            Assert.Equal("00112233445566778899AABBCCDDEEFF0102", info.DEVICEID);
             Assert.Equal("DEADBEEF", info.UUID);
         }
         finally

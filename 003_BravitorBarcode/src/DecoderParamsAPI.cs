@@ -621,8 +621,8 @@ public string Text { get { return prvText; } }
 internal unsafe void SetDecoderParams(int hScanner, ushort * lpDecoder, DecoderParams lpDecoderParams) {
 	SCAN_SetDecoderParams(hScanner, lpDecoder, lpDecoderParams);
 }	
-internal unsafe void GetDecoderParams(int hScanner, ushort * lpDecoder, DecoderParams lpDecoderParams) {
-	SCAN_GetDecoderParams(hScanner, lpDecoder, lpDecoderParams);
+internal unsafe int GetDecoderParams(int hScanner, ushort * lpDecoder, DecoderParams lpDecoderParams) {
+	return SCAN_GetDecoderParams(hScanner, lpDecoder, lpDecoderParams);
 }	
 public virtual int MaximumLength { get { return 0; } set { } }
 public virtual int MinimumLength { get { return 0; } set { } }
@@ -634,14 +634,15 @@ internal unsafe void RetrieveBasicData(Reader clsReader, DecoderTypes dt, string
 	CurrentDecoderParams.prvStructInformation.dwAllocated = 100;
 	CurrentDecoderParams.prvStructInformation.dwUsed = 8;
 	DataType = (ushort)dt;
+	int status;
 	// Fix the address...
 	fixed(ushort *d = &DataType) {
 		// Now set up the Decoder State...
-		GetDecoderParams(clsReader.hScanner, d, CurrentDecoderParams);
+		status = GetDecoderParams(clsReader.hScanner, d, CurrentDecoderParams);
 		
 	}
 	prvText = Text;
-	prvIsSupported = true;
+	prvIsSupported = status == 0;
 }
 
 internal unsafe void SetBasicData(Reader clsReader, DecoderTypes dt) {

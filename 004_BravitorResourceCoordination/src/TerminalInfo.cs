@@ -72,7 +72,7 @@ namespace Bravitor.ResourceCoordination
 			int outValueBytesReturned = 0;
 
 			bool ret = KernelIoControl(IOCTL_HAL_GET_DEVICEID,
-				IntPtr.Zero, 0, outValue, 16, ref outValueBytesReturned);
+				IntPtr.Zero, 0, outValue, outValueSize, ref outValueBytesReturned);
 
 			if (!ret) return null;   //see: Marshal.GetHRForLastWin32Error()
 

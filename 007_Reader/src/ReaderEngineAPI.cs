@@ -286,6 +286,7 @@ See Also	:
 		public static bool GetActiveBcReader()
 		{
             errCode = 0;
+			b1 = 0;
             fRet = false;
 			fRet = NativeDll._ReaderEngineAPI.GetActiveBcReader();
 			if(!fRet)
@@ -559,7 +560,8 @@ See Also	: GETDECODETYPE, GETDECODEDATA
             for(i=0 ; i < b1; i++)
                     buffer[i] = bCodeData[i];
 
-            ConvertByteToWideChar(buffer,ref outBuf);
+            if (ConvertByteToWideChar(buffer,ref outBuf) != 0)
+                return 1;
 
             return 0;
 	}

@@ -15,7 +15,8 @@
  * SelectObject, DeleteDC, ReleaseDC; BitBlt copies no pixels: reading them out of Mono's GDI+ is
  * more than a stand-in does, so a DIB keeps what it was given (zeros).
  * KernelIoControl answers IOCTL_HAL_GET_DEVICEID, _UUID and _HWENTROPY with the bytes of
- * STUB_DEVICEID, STUB_UUID or STUB_HWENTROPY (hex text), else of this machine's /etc/machine-id.
+ * STUB_DEVICEID, STUB_UUID or STUB_HWENTROPY (hex text), else of this machine's /etc/machine-id;
+ * an output buffer smaller than the whole identifier fails, as the HAL does.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -151,7 +152,8 @@ int32_t StubKey(uint32_t vk, int32_t down)
     return told;
 }
 
-/* Fills out with the bytes of the hex text in the variable, else of /etc/machine-id. */
+/* Fills out with the bytes of the hex text in the variable, else of /etc/machine-id; -1 where
+ * they do not fit in size. */
 static int identity(const char *variable, uint8_t *out, int size)
 {
     char text[513] = "";
@@ -167,9 +169,10 @@ static int identity(const char *variable, uint8_t *out, int size)
         fclose(f);
     }
     int n = 0;
-    for (unsigned byte; n < size && sscanf(text + 2 * n, "%2x", &byte) == 1; n++)
-        out[n] = (uint8_t)byte;
-    return n;
+    for (unsigned byte; sscanf(text + 2 * n, "%2x", &byte) == 1; n++)
+        if (n < size)
+            out[n] = (uint8_t)byte;
+    return n > size ? -1 : n;
 }
 
 int32_t KernelIoControl(uint32_t code, void *in, int32_t inSize, uint8_t *out, int32_t outSize, int32_t *returned)

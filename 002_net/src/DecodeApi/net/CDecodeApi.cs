@@ -755,6 +755,7 @@ namespace DecodeApi.net
 		{			
             aDecodeSetResultType((uint)DecodeResultType.DecodeResultTypeDisCallback);
 		    DecodeApiDeinit();
+		    scanMsgWnd.Dispose();
         }
 
 		public uint aDecodeApiGetVersion()
