@@ -55,6 +55,9 @@ public class TelviniaTests
             Assert.Equal(new[] { "sound " + reader.SoundFilePath }, Lines(log));
             Assert.True(reader.Close());
             Assert.False(reader.isOpen);
+            Barcode2D disposed = Reader();
+            disposed.Dispose();
+            Assert.False(disposed.isOpen);
         }
         finally
         {
@@ -153,7 +156,9 @@ public class TelviniaTests
         string log = Device.Log();
         LCD lcd = new LCD();
         lcd.PowerOff();
+        lcd.PowerOff();
         lcd.PowerOn();
+        new LCD().PowerOn();
         Assert.Equal(new[] { "screen off", "screen on" }, Lines(log));
     }
 
@@ -197,8 +202,10 @@ public class TelviniaTests
         Assert.Equal("011° 31′ 00.00″", gps.strLongitude);
         Assert.Equal(new DateTime(2094, 3, 23, 12, 35, 19), gps.UTCDateTime);
         Assert.Equal("A", gps.PositionFixChar);
-        Assert.Equal(22.4, gps.Speed);
+        Assert.Equal(22.4 * 1.852, gps.Speed, 6);
         Assert.Equal(84.4, gps.Azimuth);
+        gps.RMC_Parse(Nmea("GPRMC,123520,A,3745.0000,N,01131.000,E,010.0,084.4,230394,003.1,W"));
+        Assert.Equal(new DateTime(2094, 3, 23, 12, 35, 20), gps.UTCDateTime);
 
         gps.GSA_Parse(Nmea("GPGSA,A,3,04,05,,09,12,,,24,,,,,2.5,1.3,2.1"));
         Assert.Equal("3D", gps.SatelliteMode);

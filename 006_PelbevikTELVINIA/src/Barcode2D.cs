@@ -315,7 +315,7 @@ namespace Pelbevik.TELVINIA
 					if (result == (int)Cydevik.Barcode.Barcode.ReturnValues.SUCCESS)
 					{
 						kea.ScanData = Encoding.Default.GetString(scanBytesData,
-							0, scanBytesData.Length).Replace("\0", "").Trim();
+							0, scanBytesLen);
 						kea.ScanType = GetBarcodeType(symbology);
 
 						if (this.SoundPlayUse)
@@ -438,7 +438,7 @@ namespace Pelbevik.TELVINIA
 					}
 					catch (Exception err)
 					{
-
+						return false;
 					}
 				}
 				else
@@ -780,6 +780,7 @@ namespace Pelbevik.TELVINIA
 						}
 						break;
 				}
+				base.WndProc(ref msg);
 			}
 		}
 		#region Component Designer generated code
@@ -787,6 +788,8 @@ namespace Pelbevik.TELVINIA
 		{
 			if( disposing )
 			{
+				Close();
+				m_MsgHandler.Dispose();
 				if (components != null)
 				{
 					components.Dispose();

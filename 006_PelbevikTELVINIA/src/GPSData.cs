@@ -302,7 +302,7 @@ namespace Pelbevik.TELVINIA
 				string t_date = gps_data[9];
 				string t_mvar = gps_data[10];
 				string t_mvardir = gps_data[11];
-				string t_chk = gps_data[12];
+				string t_chk = gps_data.Length > 12 ? gps_data[12] : "";
 
 
 				if (t_date == "")
@@ -395,7 +395,7 @@ namespace Pelbevik.TELVINIA
 				GetWGS84(dblLatitude, dblLongitude, ref dblLatitudeWGS84, ref dblLongitudeWGS84);
     			
 				if(t_speed !="")
-					Speed = double.Parse(t_speed, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					Speed = double.Parse(t_speed, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) * 1.852;
 				else
 					Speed = 0;
 
@@ -526,7 +526,7 @@ namespace Pelbevik.TELVINIA
 			double theta = lon1 - lon2;
 			double dist = Math.Sin(GPS_Math_Dem_To_Rad(lat1)) * Math.Sin(GPS_Math_Dem_To_Rad(lat2)) + Math.Cos(GPS_Math_Dem_To_Rad(lat1)) * Math.Cos(GPS_Math_Dem_To_Rad(lat2)) * Math.Cos(GPS_Math_Dem_To_Rad(theta));
 			
-			dist = Math.Acos(dist);
+			dist = Math.Acos(Math.Min(dist, 1));
 			dist = GPS_Math_Rad_To_Deg(dist);
 			dist = dist * 60 * 1.1515;
 			switch(unit)

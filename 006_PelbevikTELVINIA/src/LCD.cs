@@ -48,9 +48,9 @@ namespace Pelbevik.TELVINIA {
 			}
 			set{
 				
-				brightness = value;
 				try{
-					SetBrightness(Convert.ToInt16(brightness));
+					if(SetBrightness(Convert.ToInt16(value)))
+						brightness = value;
 				}catch(Exception){}
 			}
 		}
@@ -89,26 +89,33 @@ namespace Pelbevik.TELVINIA {
 			nRes = BBLCDGetDimm(hLCD, ref nLevel);
 			BBLCDClose(hLCD);
 
-			return (int)nLevel;
+			return nRes == 0 ? (int)nLevel : (int)brightness;
 		}
 
-		private void SetBrightness(int nLevel){		
+		private bool SetBrightness(int nLevel){		
 			uint nRes;
 			IntPtr hLCD;
                                               	
 			hLCD = BBLCDOpen(0);
 			nRes = BBLCDSetDimm(hLCD, (uint)nLevel);
 			BBLCDClose(hLCD);
+			return nRes == 0;
 		}
 		
 		#endregion Methods
 		#region Toggle Mehods
+		static bool screenOff;
+
 		public void PowerOff(){
-			BBLCDSetToggleScreen();				
+			if(!screenOff)
+				BBLCDSetToggleScreen();				
+			screenOff = true;
 		}
 
 		public void PowerOn(){
-			BBLCDSetToggleScreen();
+			if(screenOff)
+				BBLCDSetToggleScreen();
+			screenOff = false;
 		}
 		#endregion Toggle Mehods
 

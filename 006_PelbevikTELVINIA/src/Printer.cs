@@ -402,7 +402,7 @@ namespace Pelbevik.TELVINIA
         /// <summary>
         /// 프린터 CharacterSet을 설정합니다.
         /// </summary>
-        [DefaultValue(24)]
+        [DefaultValue(Printer.CharSet.HANGUL)]
         [EditorBrowsable()]
         public Printer.CharSet CharacterSet
         {
@@ -416,7 +416,7 @@ namespace Pelbevik.TELVINIA
         /// <summary>
         /// 프린터 Fonttype을 설정합니다.
         /// </summary>
-        [DefaultValue(24)]
+        [DefaultValue(Printer.FontTypes.FontType_42)]
         [EditorBrowsable()]
         public Printer.FontTypes FontType
         {
@@ -536,6 +536,7 @@ namespace Pelbevik.TELVINIA
                 IntPtr m_hbmpKeep = CreateDIBSection(DC, SomeMemAddress, 1, ref pDIBits,
                     IntPtr.Zero, 0);
                 BITMAPINFOHEADER structure = (BITMAPINFOHEADER)Marshal.PtrToStructure(SomeMemAddress, typeof(BITMAPINFOHEADER));
+                LocalFree(SomeMemAddress);
                 IntPtr objBM = SelectObject(MemDC, m_hbmpKeep);
                 BitBlt(MemDC, 0, 0, bmi.biWidth, bmi.biHeight, DC, 0, 0, SRCCOPY);
                 byte[] DIBBits = new byte[dibSize];

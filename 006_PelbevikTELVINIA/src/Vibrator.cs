@@ -10,7 +10,6 @@ namespace Pelbevik.TELVINIA {
 		private static extern uint BBCDMAMotor(int bTrunOn);
 
 		private Thread th = null;
-		private int nMS;
 
 		#endregion
 		#region - Constructor
@@ -41,17 +40,16 @@ namespace Pelbevik.TELVINIA {
 		}
 
 		public void Vibrate(int nMilliSecond) {
-			nMS = nMilliSecond;
-
-			th = new Thread(new ThreadStart(vr));
-			th.Start();
+			th = new Thread(new ParameterizedThreadStart(vr));
+			th.Start(nMilliSecond);
 			
 		}
 
-		private void vr() {
+		private void vr(object nMS) {
 			Vibrate();
-			Thread.Sleep(nMS);
-			Stop();
+			Thread.Sleep((int)nMS);
+			if (th == Thread.CurrentThread)
+				Stop();
 		}
 
 		#endregion Methods
