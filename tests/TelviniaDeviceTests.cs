@@ -182,6 +182,8 @@ public class TelviniaDeviceTests
             Pelbevik.TELVINIA.Camera camera = Camera(0, form);
             camera.Open();
             Assert.Equal(0u, Zoom(camera));
+            camera.PreviewZoom = Pelbevik.TELVINIA.Camera.enumZoomLevel.Level1;
+            Assert.Equal(0u, Zoom(camera));
             camera.PreviewZoom = Pelbevik.TELVINIA.Camera.enumZoomLevel.Level4;
             Assert.Equal(100u, Zoom(camera));
             camera.Resolution = Pelbevik.TELVINIA.Camera.enumResolution.R_640;
@@ -206,6 +208,15 @@ public class TelviniaDeviceTests
             Assert.Equal(0u, Zoom(bm500));
             Assert.Contains("camera brightness 125", File.ReadAllLines(log));
             bm500.Close();
+
+            Panel panel = new Panel();
+            form.Controls.Add(panel);
+            Pelbevik.TELVINIA.Camera inPanel = new Pelbevik.TELVINIA.Camera { SoundPlayUse = false };
+            panel.Controls.Add(inPanel);
+            log = Device.Log();
+            inPanel.Open();
+            Assert.Contains("camera open", File.ReadAllLines(log));
+            inPanel.Close();
         }
     }
 

@@ -701,7 +701,7 @@ namespace Pelbevik.TELVINIA {
 
 			if(nCurrZoom > nOldZoom)  //BigChange
 			{
-				switch(nOldZoom){
+				switch(nCurrZoom - 1){
 
 					case enumZoomLevel.Level1: 
 						m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level2; //25
@@ -737,7 +737,7 @@ namespace Pelbevik.TELVINIA {
 			}
 			else if(nCurrZoom < nOldZoom)  //SmallChange
 			{
-				switch(nOldZoom){
+				switch(nCurrZoom + 1){
 
 					case enumZoomLevel.Level1: break;
 
@@ -899,7 +899,7 @@ namespace Pelbevik.TELVINIA {
 		{
 			if((m_CameraParam as CameraParameter) != null){   //camera parameter null check
 				//Default Parameter setting
-				if(((System.Windows.Forms.Form)this.Parent).FormBorderStyle != System.Windows.Forms.FormBorderStyle.None){
+				if(this.FindForm() == null || this.FindForm().FormBorderStyle != System.Windows.Forms.FormBorderStyle.None){
 
 					if(System.Environment.OSVersion.Version.Minor == 0) //WinCE
                     {
@@ -965,10 +965,11 @@ namespace Pelbevik.TELVINIA {
 			RegistryKey rk = Registry.CurrentUser;
 			uint nRes = 0;
 
-			rk = rk.OpenSubKey("SOFTWARE\\CydeVik\\Camera", true);
+			rk = rk.OpenSubKey("SOFTWARE\\CydeVik\\Camera", false);
 			if(rk == null) return 0;
 			
 			nRes = Convert.ToUInt32(rk.GetValue("ModuleType"));
+			rk.Close();
 			return nRes;
 		}
 
@@ -1060,7 +1061,7 @@ namespace Pelbevik.TELVINIA {
 
 					System.DateTime dt = System.DateTime.Now;
 					sTimestamp = dt.ToString("yyyyMMdd");
-					sTimestamp = sTimestamp + "_" + System.DateTime.Now.ToString("HHmmss");
+					sTimestamp = sTimestamp + "_" + dt.ToString("HHmmss");
 
 					//Photo.jpg
 					if (!CaptureFilePath.EndsWith("\\"))
