@@ -15,4 +15,14 @@ public class CompactCoreTests
         Assert.Equal(0, new FtpResponse("Hello").Code);
         Assert.Equal(0, new FtpResponse(null).Code);
     }
+
+    [Fact]
+    public void MeasuredTextShortensToWhatFits()
+    {
+        using (Control owner = new Control())
+        {
+            Assert.Equal("..", new MeasuredText(owner, "Приёмка", owner.Font, 1).Text);
+            Assert.Equal("Приёмка", new MeasuredText(owner, "Приёмка", owner.Font, 1000).Text);
+        }
+    }
 }

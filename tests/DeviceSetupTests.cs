@@ -220,13 +220,17 @@ public class DeviceSetupTests
         Assert.Equal(0, Find<NumericUpDown>(clamped).Value);
         Assert.Equal("0", Element(Ok(clamped), "Timeout (s)").GetAttribute("strValueNum"));
 
-        string unknown = saved.Replace("strId=\"1\"", "strId=\"99\"");
+        // The last element is unknown: what came before it is undone by the default.
+        string unknown = saved.Replace("strId=\"5\"", "strId=\"99\"");
         Assert.False(first.validateConfigurationString(unknown));
         Assert.False(first.validateConfigurationString("<ROOT"));
         using (frmMain form = Open(unknown))
         {
             Assert.All(All(Find<TreeView>(form).Nodes[0]), n => Assert.True(n.Checked));
             Assert.Equal("]", ((Parameter)Node(form, "Suffix").Tag).Value);
+            Find<System.Windows.Forms.Button>(form, b => b.Text == "&Cancel").PerformClick();
+            Application.DoEvents();
+            Assert.Equal("]", Element(form.GetStrConfig(), "Suffix").GetAttribute("strValue"));
         }
     }
 

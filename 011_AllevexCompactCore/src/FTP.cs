@@ -52,7 +52,7 @@ namespace Allevex.Compact.Core
             IPEndPoint ep = new IPEndPoint(ip, port);
 
             // создаем сокет и подключаемся
-            Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            Socket sock = new Socket(ip.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
             for (int i = 0; i < 15; i++)
             {
                 try
@@ -69,6 +69,7 @@ namespace Allevex.Compact.Core
                     }
                     else
                     {
+                        sock.Close();
                         throw new Exception("Не могу подключиться к " + ip + ":" + port.ToString() + "\r\n" + e.Message);
                     }
                 }
@@ -118,10 +119,9 @@ namespace Allevex.Compact.Core
                     sock = OpenSocket(ip, port);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                MessageBox.Show(e.Message ?? "");
-                sock = null;
+                throw;
             }
             return sock;
         }
@@ -139,9 +139,13 @@ namespace Allevex.Compact.Core
                 byte[] buffer = new byte[1];
                 int bytes = 0;
                 int totalBytes = 0;
-                while (socket.Available != 0)
+                while ((socket.Available != 0) || (signEnd == null && socket.Poll(timeout * 1000, SelectMode.SelectRead)))
                 {
                     bytes = socket.Receive(buffer, 0, buffer.Length, SocketFlags.None);
+                    if (bytes == 0)
+                    {
+                        break;
+                    }
                     totalBytes += bytes;
                     responce += Encoding.ASCII.GetString(buffer, 0, bytes);
                     if ((!string.IsNullOrEmpty(signEnd)) && (responce.Length >= signEnd.Length)
@@ -151,9 +155,9 @@ namespace Allevex.Compact.Core
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                MessageBox.Show(e.Message ?? "");
+                throw;
             }
             return responce;
         }
@@ -291,7 +295,7 @@ namespace Allevex.Compact.Core
                 socket.Close();
                 throw new Exception("Не могу авторизоваться не сервере. Ошибка логина. USER-ответ: " + resp.Text);
             }
-            if ((resp.Code == 331) || (resp.Code == 230))
+            if (resp.Code == 331)
             {
                 resp = SendRequest("PASS " + userPassword);
                 if (resp.Code == 0)
@@ -414,9 +418,9 @@ namespace Allevex.Compact.Core
                     files = buffer.Split('\n');
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                MessageBox.Show(e.Message ?? "");
+                throw;
             }
             finally
             {

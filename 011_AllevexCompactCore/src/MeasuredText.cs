@@ -23,7 +23,7 @@ namespace Allevex.Compact.Core
 
                 if (size.Width > maxWidth)
                 {
-                    while (size.Width > maxWidth)
+                    while (size.Width > maxWidth && text.Length > 0)
                     {
                         text = text.Substring(0, text.Length - 1);
                         size = g.MeasureString(text + "..", font);

@@ -450,9 +450,13 @@ namespace Allevex.CalsaTix.Core
                 PhotoPath = @"\My Documents\CalsaTix\DMPhotos";
             }
 
-            DBPath = GetValueByName(str, "DBPath");
+            string DBPathTest = GetValueByName(str, "DBPath");
+            if (DBPathTest != "")
+                DBPath = DBPathTest;
 
-            ExchPath = GetValueByName(str, "ExchPath");
+            string ExchPathTest = GetValueByName(str, "ExchPath");
+            if (ExchPathTest != "")
+                ExchPath = ExchPathTest;
 
             string ImagePathTest = GetValueByName(str, "ImagePath");
             if (ImagePathTest != null && ImagePathTest != "") 
@@ -622,7 +626,7 @@ namespace Allevex.CalsaTix.Core
             data += "\n\r<RatioFontSize>" + RatioFontSize + @"<\RatioFontSize>";
 
             data += "\n\r<\\Root>";
-            FileStream fs;
+            FileStream fs = null;
             try
             {
                 fs = new FileStream(strAppDir + "\\DMCFG.txt", FileMode.Create);
@@ -643,6 +647,8 @@ namespace Allevex.CalsaTix.Core
             }
             catch (Exception e)
             {
+                if (fs != null)
+                    fs.Close();
                 throw new Exception("Ошибка записи настроек:" + e.Message);
             }
 

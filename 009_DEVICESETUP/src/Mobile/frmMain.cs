@@ -77,8 +77,8 @@ internal class frmMain : System.Windows.Forms.Form
 	/// </summary>
 	private bool suspending_BeforeCheck_event;
 	/// <summary>
-	/// Set only when the form closes as OK; LoadSetup falls back to it when startCfg cannot be
-	/// applied.
+	/// Starts as the default configuration and is set again when the form closes as OK; LoadSetup
+	/// falls back to it when startCfg cannot be applied.
 	/// </summary>
 	private string lastGoodStartCfg;
 	/// <summary>
@@ -118,6 +118,7 @@ internal class frmMain : System.Windows.Forms.Form
 												XmlDocument xmlDoc = new XmlDocument();
 												FromTreeViewToXml(tv2.Nodes[0], null, xmlDoc);
 												startCfg = xmlDoc.InnerXml;
+												lastGoodStartCfg = startCfg;
 	}
 
 	/// <summary>
@@ -422,9 +423,9 @@ internal class frmMain : System.Windows.Forms.Form
 
 	/// <summary>
 	/// Parses the description again, rebuilds tvMain and its lookup tables, then applies startCfg;
-	/// if that fails, the configuration from the last OK close is applied instead. Selecting the
-	/// root at the end raises AfterSelect, which fills the right-hand panel. Any error, including
-	/// an invalid description, is shown in a message box rather than thrown.
+	/// if that fails, the configuration from the last OK close, else the default, is applied
+	/// instead. Selecting the root at the end raises AfterSelect, which fills the right-hand panel.
+	/// Any error, including an invalid description, is shown in a message box rather than thrown.
 	/// </summary>
 	public void LoadSetup()
 														{
@@ -923,6 +924,7 @@ internal class frmMain : System.Windows.Forms.Form
 															frmMain dlg = new frmMain(configdescription, "dontcare", donNotShowItemsIDs); 
 															dlg.LoadSetup();
 															bool ret = dlg.PrivateSetStrConfig(cfg);
+															dlg.Dispose();
 															dlg = null;
 															return ret;
 														}
