@@ -486,6 +486,7 @@ namespace Allevex.Compact.Forms
 			int height = Height - 1;
 			
 			graphics.FillRectangle(brush, x, y, width, height);
+			brush.Dispose();
 		}
 		
 		void DrawBorder(Graphics graphics, Color color, Byte width) 
@@ -503,6 +504,7 @@ namespace Allevex.Compact.Forms
 			int hh = Height - 1 - width;
 
 			graphics.DrawRectangle(pen, xx, yy, ww, hh);
+			pen.Dispose();
 		}
 		
 		#region Draw text tools
@@ -542,6 +544,7 @@ namespace Allevex.Compact.Forms
 			SolidBrush brush = new SolidBrush(color);
 			
 			graphics.DrawString(text.Text, font, brush, point.X, point.Y);
+			brush.Dispose();
 		}
 		
 		/// <summary>

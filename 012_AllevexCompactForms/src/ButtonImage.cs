@@ -427,6 +427,7 @@ namespace Allevex.Compact.Forms
 			SolidBrush brush = new SolidBrush(color);
 			
 			graphics.FillRectangle(brush, 0, 0, Width, Height);
+			brush.Dispose();
 		}
 		
 		void DrawCaption(Graphics graphics, Color color)
@@ -440,6 +441,7 @@ namespace Allevex.Compact.Forms
 			float captionPointY = (Height / 2) - (captionSize.Height / 2);
 			
 			graphics.DrawString(caption, Font, captionBrush, captionPointX, captionPointY);
+			captionBrush.Dispose();
 		}
 		
 		void DrawLeftCaption(Graphics graphics)
@@ -452,6 +454,7 @@ namespace Allevex.Compact.Forms
 				
 				float captionPointY = (Height / 2) - (captionSize.Height / 2);
 				graphics.DrawString(LeftCaption, LeftFont, captionBrush, borderOffset, captionPointY);
+				captionBrush.Dispose();
 		}
 		
 		void DrawRightCaption(Graphics graphics)
@@ -465,6 +468,7 @@ namespace Allevex.Compact.Forms
 			float captionPointY = (Height / 2) - (captionSize.Height / 2);
 			
 			graphics.DrawString(RightCaption, RightFont, captionBrush, captionPointX, captionPointY);
+			captionBrush.Dispose();
 		}
 		
 		void DrawBorder(Graphics graphics, Color color, int width)
@@ -474,6 +478,7 @@ namespace Allevex.Compact.Forms
 			// GDI+ centres the pen on the outline, so part of a wider border falls outside the
 			// control and is clipped.
 			graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+			pen.Dispose();
 		}
 		
 		/// <summary>

@@ -327,6 +327,7 @@ namespace Allevex.CalsaTix.Forms
                     top += Convert.ToInt32(lineSize.Height);
                 }
             }
+            drawBrush.Dispose();
         }
     }
 }

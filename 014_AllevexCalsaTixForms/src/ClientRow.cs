@@ -159,6 +159,7 @@ namespace Allevex.CalsaTix.Forms
                     top += Convert.ToInt32(lineSize.Height);
                 }
             }
+            drawBrush.Dispose();
         }
     }
     #endregion

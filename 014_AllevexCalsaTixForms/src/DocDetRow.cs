@@ -331,12 +331,12 @@ namespace Allevex.CalsaTix.Forms
             // Вызываем событие предка
             base.OnPaintBackground(e);
 
-            SolidBrush drawBrush = new SolidBrush(ForeColor);
             // Инициализируем даные для рисования
             int top = 5;
             // Returns only after the base background is painted, so an empty row still gets its
             // background.
             if (lines == null) return;
+            SolidBrush drawBrush = new SolidBrush(ForeColor);
             foreach (string line in lines)
             {
                 // Узнаем размер строки для отрисовки
@@ -346,6 +346,7 @@ namespace Allevex.CalsaTix.Forms
                 // На следующую строку
                 top += Convert.ToInt32(lineSize.Height);
             }
+            drawBrush.Dispose();
         }
     }
 }

@@ -97,12 +97,12 @@ namespace Allevex.CalsaTix.Forms
             // Вызываем событие предка
             base.OnPaintBackground(e);            
             
-            SolidBrush drawBrush = new SolidBrush(ForeColor);
             // Инициализируем даные для рисования
             int left = 5;
             int top = 5;
             // Nothing beyond the background is drawn until a setter has filled lines1.
             if (lines1 == null) return;
+            SolidBrush drawBrush = new SolidBrush(ForeColor);
             foreach (string line in lines1)
             {
                 // Узнаем размер строки для отрисовки
@@ -112,6 +112,7 @@ namespace Allevex.CalsaTix.Forms
                 // На следующую строку
                 top += Convert.ToInt32(lineSize.Height);
             }
+            drawBrush.Dispose();
         }
 
         /// <summary>

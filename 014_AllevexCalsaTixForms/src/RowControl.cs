@@ -159,6 +159,7 @@ namespace Allevex.CalsaTix.Forms
             SolidBrush solidBrush = new SolidBrush(backColor);
 
             e.Graphics.FillRectangle(solidBrush, 0, 0, this.Width, this.Height);
+            solidBrush.Dispose();
             
             // A width of zero or less leaves only the fill.
             if (borderWidth <= 0)
@@ -169,6 +170,7 @@ namespace Allevex.CalsaTix.Forms
             // control; an outline drawn at Width and Height would end one pixel outside the client
             // area.
             e.Graphics.DrawRectangle(brush, 0, 0, this.Width - 1, this.Height - 1);
+            brush.Dispose();
         }
 
         /// <summary>
@@ -282,9 +284,8 @@ namespace Allevex.CalsaTix.Forms
                 if (lines1 != null)
                     Array.Clear(lines1, 0, lines1.Length);
                 lines1 = null;
-                // Builds the same combined text as DocID's setter; here the block is kept or
-                // hidden according to the date alone.
-                if (docDate != "")
+                // Builds the same combined text as DocID's setter, kept or hidden by the number.
+                if (docID != "")
                     lines1 = DataModule.DevideString("Номер: " + docID + " от " + docDate, Font, Width - 10, true);
                 UpdateRow();
             }
@@ -420,6 +421,7 @@ namespace Allevex.CalsaTix.Forms
                     i++;
                 }
             }
+            solidBrush.Dispose();
         }
 
         #endregion
@@ -572,6 +574,7 @@ namespace Allevex.CalsaTix.Forms
                 }
             }
             
+            solidBrush.Dispose();
         }
         #endregion
 
@@ -740,6 +743,7 @@ namespace Allevex.CalsaTix.Forms
                     Y += Convert.ToInt32(sizeF.Height);
                 }
             }
+            solidBrush.Dispose();
         }
         #endregion
 
@@ -1024,6 +1028,7 @@ namespace Allevex.CalsaTix.Forms
                     Y += Convert.ToInt32(sizeF.Height);
                 }
             }
+            solidBrush.Dispose();
         }
         #endregion
 
