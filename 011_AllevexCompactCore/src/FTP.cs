@@ -418,10 +418,6 @@ namespace Allevex.Compact.Core
                     files = buffer.Split('\n');
                 }
             }
-            catch (Exception)
-            {
-                throw;
-            }
             finally
             {
                 dataSocket.Close();
