@@ -682,7 +682,7 @@ namespace Cydevik.Barcode
 				m_unLastError = SC_ERR_NOHANDLEGRABBER;
 				return false;
 			}
-			m_unLastError = (uint)_BBBarcodeSetBeep(m_nBarcodeHandle, duration, high, numOfBeep);
+			m_unLastError = _BBBarcodeSetBeep(m_nBarcodeHandle, duration, high, numOfBeep);
 			return (0==m_unLastError);
 		}
 
@@ -858,7 +858,7 @@ namespace Cydevik.Barcode
 		public void CloseBarcodeApp()
 		{
 			IntPtr win = Barcode._FindWindow(null, "BarcodeApp");
-			Barcode._SendMessage(win, WM_CLOSE, (uint)0x00, (ulong)0x00);
+			Barcode._SendMessage(win, WM_CLOSE, 0x00, 0x00);
 		}
 		
 		public bool GetNotifyMessage (ref Int32 nWinMsg)
