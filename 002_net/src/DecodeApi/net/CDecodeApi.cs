@@ -178,208 +178,208 @@ namespace DecodeApi.net
         #endregion
 
         protected uint[] Se955Sym = {
-                                56,
-                                57,
-                                58,
-                                DECODEAPI_CONFIGI_ENGINE_CONFIG,
-                                DECODEAPI_CONFIGI_ILLUM_ON,
-                                5,
-                                DECODEAPI_CONFIGI_TRIGGER_MODE,
-                                DECODEAPI_CONFIGI_AIM_ON,
-                                DECODEAPI_CONFIGI_VIBRATOR_FAIL_INTERVAL,
-                                DECODEAPI_CONFIGI_TRIGGER_ENABLE,
-                                54,
-                                DECODEAPI_CONFIGI_LINEAR_SECURITY_LEVEL,
-                                DECODEAPI_CONFIGI_TERMINATOR,
-                                DECODEAPI_CONFIGI_VIBRATOR_SUCCESS_INTERVAL,
-                                DECODEAPI_CONFIGI_DECODE_DELAY,
-                                DECODEAPI_CONFIGI_POSTFIX_ENABLE,
-                                DECODEAPI_CONFIGI_CLOCK_MODE_24MHZ,
-                                DECODEAPI_CONFIGI_LED_ENABLE,
-                                DECODEAPI_CONFIGI_BEEP_SCALE,
-                                DECODEAPI_CONFIGI_BEEP_ENABLE,
-                                DECODEAPI_CONFIGI_CENTER_WINDOW_ENABLE,
-                                9,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_REDUNDENCY,
+                                (uint)BAR_TYPE.DCD_SYM_UPCA,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE1,
+                                (uint)BAR_TYPE.DCD_SYM_EAN8,
+                                (uint)BAR_TYPE.DCD_SYM_EAN13,
+                                (uint)BAR_TYPE.DCD_SYM_BOOKLAND_EAN,
+                                (uint)BAR_TYPE.DCD_SYM_CODE128,
+                                (uint)BAR_TYPE.DCD_SYM_EAN128,
+                                (uint)BAR_TYPE.DCD_SYM_ISBT128,
+                                (uint)BAR_TYPE.DCD_SYM_CODE39,
+                                (uint)BAR_TYPE.DCD_SYM_TRIOPTIC,
+                                (uint)BAR_TYPE.DCD_SYM_CODE93,
+                                (uint)BAR_TYPE.DCD_SYM_CODE11,
+                                (uint)BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_DISCRETE_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_CODABAR,
+                                (uint)BAR_TYPE.DCD_SYM_MSI,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+                                (uint)BAR_TYPE.DCD_SYM_COUPON_CODE,
+                                (uint)BAR_TYPE.DCD_SYM_CHINESE_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_MATRIX_2OF5,
 								0,
 		};
 
         protected uint[] Se655Sym = {
-                                56,
-                                57,
-                                58,
-                                DECODEAPI_CONFIGI_ENGINE_CONFIG,
-                                DECODEAPI_CONFIGI_ILLUM_ON,
-                                5,
-                                DECODEAPI_CONFIGI_TRIGGER_MODE,
-                                DECODEAPI_CONFIGI_AIM_ON,
-                                DECODEAPI_CONFIGI_VIBRATOR_FAIL_INTERVAL,
-                                DECODEAPI_CONFIGI_TRIGGER_ENABLE,
-                                54,
-                                DECODEAPI_CONFIGI_LINEAR_SECURITY_LEVEL,
-                                DECODEAPI_CONFIGI_TERMINATOR,
-                                DECODEAPI_CONFIGI_VIBRATOR_SUCCESS_INTERVAL,
-                                DECODEAPI_CONFIGI_DECODE_DELAY,
-                                DECODEAPI_CONFIGI_POSTFIX_ENABLE,
-                                DECODEAPI_CONFIGI_CLOCK_MODE_24MHZ,
-                                DECODEAPI_CONFIGI_LED_ENABLE,
-                                DECODEAPI_CONFIGI_BEEP_SCALE,
-                                DECODEAPI_CONFIGI_BEEP_ENABLE,
-                                DECODEAPI_CONFIGI_CENTER_WINDOW_ENABLE,
-                                9,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_REDUNDENCY,
+                                (uint)BAR_TYPE.DCD_SYM_UPCA,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE1,
+                                (uint)BAR_TYPE.DCD_SYM_EAN8,
+                                (uint)BAR_TYPE.DCD_SYM_EAN13,
+                                (uint)BAR_TYPE.DCD_SYM_BOOKLAND_EAN,
+                                (uint)BAR_TYPE.DCD_SYM_CODE128,
+                                (uint)BAR_TYPE.DCD_SYM_EAN128,
+                                (uint)BAR_TYPE.DCD_SYM_ISBT128,
+                                (uint)BAR_TYPE.DCD_SYM_CODE39,
+                                (uint)BAR_TYPE.DCD_SYM_TRIOPTIC,
+                                (uint)BAR_TYPE.DCD_SYM_CODE93,
+                                (uint)BAR_TYPE.DCD_SYM_CODE11,
+                                (uint)BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_DISCRETE_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_CODABAR,
+                                (uint)BAR_TYPE.DCD_SYM_MSI,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+                                (uint)BAR_TYPE.DCD_SYM_COUPON_CODE,
+                                (uint)BAR_TYPE.DCD_SYM_CHINESE_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_MATRIX_2OF5,
 								0,
 		};
 
         protected uint[] Se4500Sym = {
-                                56,
-                                57,
-                                58,
-                                DECODEAPI_CONFIGI_ENGINE_CONFIG,
-                                DECODEAPI_CONFIGI_ILLUM_ON,
-                                5,
-                                DECODEAPI_CONFIGI_TRIGGER_MODE,
-                                DECODEAPI_CONFIGI_AIM_ON,
-                                DECODEAPI_CONFIGI_VIBRATOR_FAIL_INTERVAL,
-                                DECODEAPI_CONFIGI_TRIGGER_ENABLE,
-                                54,
-                                DECODEAPI_CONFIGI_LINEAR_SECURITY_LEVEL,
-                                DECODEAPI_CONFIGI_TERMINATOR,
-                                DECODEAPI_CONFIGI_VIBRATOR_SUCCESS_INTERVAL,
-                                DECODEAPI_CONFIGI_DECODE_DELAY,
-                                DECODEAPI_CONFIGI_POSTFIX_ENABLE,
-                                DECODEAPI_CONFIGI_CLOCK_MODE_24MHZ,
-                                DECODEAPI_CONFIGI_LED_ENABLE,
-                                DECODEAPI_CONFIGI_BEEP_SCALE,
-                                DECODEAPI_CONFIGI_BEEP_ENABLE,
-                                DECODEAPI_CONFIGI_CENTER_WINDOW_ENABLE,
-                                60,
-                                59,
-                                55,
-                                DECODEAPI_CONFIGI_REDUNDANCY_LEVEL,
-                                4,
-                                DECODEAPI_CONFIGI_LIGHT_MODE,
-                                61,
-                                DECODEAPI_CONFIGI_CENTERWINDOWRECT,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_MODE,
-                                DECODEAPI_CONFIGI_INVERSE1DMODE,
-                                DECODEAPI_CONFIGI_ALLOW_NON_PROPORTIONAL,
-                                DECODEAPI_CONFIGI_DECODE_MODE,
-                                DECODEAPI_CONFIGI_STITCHING_ENABLE,
-                                DECODEAPI_CONFIGI_LAST,
-                                DECODEAPI_CONFIGI_ROUNDING_UNCERTAINTY_LEVEL,
-                                3,
-                                9,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_REDUNDENCY,
-                                DECODEAPI_CONFIGI_SECURITY_LEVEL,
+                                (uint)BAR_TYPE.DCD_SYM_UPCA,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE1,
+                                (uint)BAR_TYPE.DCD_SYM_EAN8,
+                                (uint)BAR_TYPE.DCD_SYM_EAN13,
+                                (uint)BAR_TYPE.DCD_SYM_BOOKLAND_EAN,
+                                (uint)BAR_TYPE.DCD_SYM_CODE128,
+                                (uint)BAR_TYPE.DCD_SYM_EAN128,
+                                (uint)BAR_TYPE.DCD_SYM_ISBT128,
+                                (uint)BAR_TYPE.DCD_SYM_CODE39,
+                                (uint)BAR_TYPE.DCD_SYM_TRIOPTIC,
+                                (uint)BAR_TYPE.DCD_SYM_CODE93,
+                                (uint)BAR_TYPE.DCD_SYM_CODE11,
+                                (uint)BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_DISCRETE_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_CODABAR,
+                                (uint)BAR_TYPE.DCD_SYM_MSI,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+                                (uint)BAR_TYPE.DCD_SYM_COUPON_CODE,
+                                (uint)BAR_TYPE.DCD_SYM_US_POSTNET,
+                                (uint)BAR_TYPE.DCD_SYM_US_PLANET,
+                                (uint)BAR_TYPE.DCD_SYM_UK_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_JAPANESE_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_AUSTRALIAN_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_DUTCH_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_USPS_4CB,
+                                (uint)BAR_TYPE.DCD_SYM_POST_US4,
+                                (uint)BAR_TYPE.DCD_SYM_COMPOSITE,
+                                (uint)BAR_TYPE.DCD_SYM_PDF417,
+                                (uint)BAR_TYPE.DCD_SYM_MICRO_PDF417,
+                                (uint)BAR_TYPE.DCD_SYM_DATAMATRIX,
+                                (uint)BAR_TYPE.DCD_SYM_MAXICODE,
+                                (uint)BAR_TYPE.DCD_SYM_QR,
+                                (uint)BAR_TYPE.DCD_SYM_MICRO_QR,
+                                (uint)BAR_TYPE.DCD_SYM_AZTEC,
+                                (uint)BAR_TYPE.DCD_SYM_CHINESE_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_KOREAN_POSTAL,
 								0,
 		};
 
         protected uint[] It5x00Sym = {
-                                3,
-                                DECODEAPI_CONFIGI_POSTFIX_ENABLE,
-                                DECODEAPI_CONFIGI_TERMINATOR,
-                                DECODEAPI_CONFIGI_TRIGGER_MODE,
-                                DECODEAPI_CONFIGI_TRIGGER_ENABLE,
-                                DECODEAPI_CONFIGI_TRIGGER_TIMEOUT,
-                                DECODEAPI_CONFIGI_LINEAR_SECURITY_LEVEL,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_MODE,
-                                DECODEAPI_CONFIGI_DECODE_MODE,
-                                DECODEAPI_CONFIGI_ENGINE_CONFIG,
-                                DECODEAPI_CONFIGI_ILLUM_ON,
-                                DECODEAPI_CONFIGI_VIBRATOR_SUCCESS_INTERVAL,
-                                DECODEAPI_CONFIGI_STITCHING_ENABLE,
-                                DECODEAPI_CONFIGI_ALLOW_NON_PROPORTIONAL,
-                                DECODEAPI_CONFIGI_OCR_SETTINGS,
-                                DECODEAPI_CONFIGI_INVERSE1DMODE,
-                                60,
-                                DECODEAPI_CONFIGI_LAST,
-                                62,
-                                56,
-                                57,
-                                6,
-                                7,
-                                4,
-                                DECODEAPI_CONFIGI_BEEP_FAIL_FILE,
-                                DECODEAPI_CONFIGI_POSTFIX,
-                                DECODEAPI_CONFIGI_REDUNDANCY_LEVEL,
-                                59,
-                                DECODEAPI_CONFIGI_LIGHT_MODE,
-                                DECODEAPI_CONFIGI_CLOCK_MODE_24MHZ,
-                                53,
-                                54,
-                                DECODEAPI_CONFIGI_TRIGGER_ON,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_REDUNDENCY,
-                                DECODEAPI_CONFIGI_POWERSAVEMODE,
-                                8,
-                                DECODEAPI_CONFIGI_SECURITY_LEVEL,
-                                52,
-                                DECODEAPI_CONFIGI_TRIGGER_INTERVAL,
-                                DECODEAPI_CONFIGI_POWERSAVETIMEOUT,
-                                DECODEAPI_CONFIGI_AIM_ON,
-                                61,
-                                DECODEAPI_CONFIGI_VIBRATOR_ENABLE,
-                                DECODEAPI_CONFIGI_VIBRATOR_FAIL_INTERVAL,
-                                50,
-                                DECODEAPI_CONFIGI_CENTER_WINDOW_ENABLE,
-                                63,
-                                64,
-                                65,
-                                58,
+                                (uint)BAR_TYPE.DCD_SYM_AZTEC,
+                                (uint)BAR_TYPE.DCD_SYM_CODABAR,
+                                (uint)BAR_TYPE.DCD_SYM_CODE11,
+                                (uint)BAR_TYPE.DCD_SYM_CODE128,
+                                (uint)BAR_TYPE.DCD_SYM_CODE39,
+                                (uint)BAR_TYPE.DCD_SYM_CODE49,
+                                (uint)BAR_TYPE.DCD_SYM_CODE93,
+                                (uint)BAR_TYPE.DCD_SYM_COMPOSITE,
+                                (uint)BAR_TYPE.DCD_SYM_DATAMATRIX,
+                                (uint)BAR_TYPE.DCD_SYM_EAN8,
+                                (uint)BAR_TYPE.DCD_SYM_EAN13,
+                                (uint)BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_MAXICODE,
+                                (uint)BAR_TYPE.DCD_SYM_MICRO_PDF417,
+                                (uint)BAR_TYPE.DCD_SYM_OCR,
+                                (uint)BAR_TYPE.DCD_SYM_PDF417,
+                                (uint)BAR_TYPE.DCD_SYM_US_POSTNET,
+                                (uint)BAR_TYPE.DCD_SYM_QR,
+                                (uint)BAR_TYPE.DCD_SYM_RSS,
+                                (uint)BAR_TYPE.DCD_SYM_UPCA,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE,
+                                (uint)BAR_TYPE.DCD_SYM_BPO,
+                                (uint)BAR_TYPE.DCD_SYM_CANPOST,
+                                (uint)BAR_TYPE.DCD_SYM_AUSTRALIAN_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_IATA_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_CODABLOCK,
+                                (uint)BAR_TYPE.DCD_SYM_JAPANESE_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_US_PLANET,
+                                (uint)BAR_TYPE.DCD_SYM_DUTCH_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_MSI,
+                                (uint)BAR_TYPE.DCD_SYM_TLCODE39,
+                                (uint)BAR_TYPE.DCD_SYM_TRIOPTIC,
+                                (uint)BAR_TYPE.DCD_SYM_CODE32,
+                                (uint)BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_PLESSEY,
+                                (uint)BAR_TYPE.DCD_SYM_CHINAPOST,
+                                (uint)BAR_TYPE.DCD_SYM_KOREAN_POSTAL,
+                                (uint)BAR_TYPE.DCD_SYM_TELEPEN,
+                                (uint)BAR_TYPE.DCD_SYM_CODE16K,
+                                (uint)BAR_TYPE.DCD_SYM_POSICODE,
+                                (uint)BAR_TYPE.DCD_SYM_EAN128,
+                                (uint)BAR_TYPE.DCD_SYM_USPS_4CB,
+                                (uint)BAR_TYPE.DCD_SYM_IDTAG,
+                                (uint)BAR_TYPE.DCD_SYM_ISBT128,
+                                (uint)BAR_TYPE.DCD_SYM_STRAIGHT_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_COUPON_CODE,
+                                (uint)BAR_TYPE.DCD_SYM_LABEL,
+                                (uint)BAR_TYPE.DCD_SYM_HANXIN,
+                                (uint)BAR_TYPE.DCD_SYM_GRIDMATRIX,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE1,
 								0,
 		};
 
         protected uint[] IS4813Sym = {
-                                56,
-                                57,
-                                DECODEAPI_CONFIGI_ENGINE_CONFIG,
-                                DECODEAPI_CONFIGI_ILLUM_ON,
-                                DECODEAPI_CONFIGI_TRIGGER_ENABLE,
-                                DECODEAPI_CONFIGI_LINEAR_SECURITY_LEVEL,
-                                DECODEAPI_CONFIGI_VIBRATOR_SUCCESS_INTERVAL,
-                                DECODEAPI_CONFIGI_TRIGGER_MODE,
-                                DECODEAPI_CONFIGI_POSTFIX_ENABLE,
-                                DECODEAPI_CONFIGI_CLOCK_MODE_24MHZ,
-                                DECODEAPI_CONFIGI_POWERSAVEMODE,
-                                DECODEAPI_CONFIGI_TERMINATOR,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_REDUNDENCY,
-                                51,
-                                1,
-                                2,
-                                DECODEAPI_CONFIGI_BEEP_SUCCESS_FILE,
-                                DECODEAPI_CONFIGI_EXPOSURE_SETTINGS,
-                                52,
-                                54,
-                                DECODEAPI_CONFIGI_LED_ENABLE,
-                                DECODEAPI_CONFIGI_BEEP_SCALE,
-                                DECODEAPI_CONFIGI_BEEP_ENABLE,
+                                (uint)BAR_TYPE.DCD_SYM_UPCA,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE,
+                                (uint)BAR_TYPE.DCD_SYM_EAN8,
+                                (uint)BAR_TYPE.DCD_SYM_EAN13,
+                                (uint)BAR_TYPE.DCD_SYM_CODE39,
+                                (uint)BAR_TYPE.DCD_SYM_CODE93,
+                                (uint)BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_CODE128,
+                                (uint)BAR_TYPE.DCD_SYM_CODABAR,
+                                (uint)BAR_TYPE.DCD_SYM_MSI,
+                                (uint)BAR_TYPE.DCD_SYM_PLESSEY,
+                                (uint)BAR_TYPE.DCD_SYM_CODE11,
+                                (uint)BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_STANDARD_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_AIRLINE_2OF5_13_DIGIT,
+                                (uint)BAR_TYPE.DCD_SYM_AIRLINE_2OF5_15_DIGIT,
+                                (uint)BAR_TYPE.DCD_SYM_HONGKONG_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_NEC_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_TELEPEN,
+                                (uint)BAR_TYPE.DCD_SYM_TRIOPTIC,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
 								0,
 		};
 
         protected uint[] N4313Sym = {
-                                DECODEAPI_CONFIGI_POSTFIX_ENABLE,
-                                DECODEAPI_CONFIGI_TRIGGER_ENABLE,
-                                DECODEAPI_CONFIGI_VIBRATOR_SUCCESS_INTERVAL,
-                                DECODEAPI_CONFIGI_EXPOSURE_SETTINGS,
-                                DECODEAPI_CONFIGI_LINEAR_SECURITY_LEVEL,
-                                50,
-                                DECODEAPI_CONFIGI_BEEP_FAIL_FILE,
-                                DECODEAPI_CONFIGI_BIDIRECTIONAL_REDUNDENCY,
-                                DECODEAPI_CONFIGI_TERMINATOR,
-                                DECODEAPI_CONFIGI_TRIGGER_MODE,
-                                DECODEAPI_CONFIGI_AIM_ON,
-                                52,
-                                56,
-                                57,
-                                DECODEAPI_CONFIGI_ILLUM_ON,
-                                DECODEAPI_CONFIGI_ENGINE_CONFIG,
-                                DECODEAPI_CONFIGI_CLOCK_MODE_24MHZ,
-                                DECODEAPI_CONFIGI_POWERSAVEMODE,
-                                DECODEAPI_CONFIGI_LED_ENABLE,
-                                DECODEAPI_CONFIGI_BEEP_SCALE,
-                                DECODEAPI_CONFIGI_BEEP_ENABLE,
-                                8,
-                                54,
+                                (uint)BAR_TYPE.DCD_SYM_CODABAR,
+                                (uint)BAR_TYPE.DCD_SYM_CODE39,
+                                (uint)BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_NEC_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_CODE93,
+                                (uint)BAR_TYPE.DCD_SYM_STRAIGHT_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_IATA_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+                                (uint)BAR_TYPE.DCD_SYM_CODE11,
+                                (uint)BAR_TYPE.DCD_SYM_CODE128,
+                                (uint)BAR_TYPE.DCD_SYM_EAN128,
+                                (uint)BAR_TYPE.DCD_SYM_TELEPEN,
+                                (uint)BAR_TYPE.DCD_SYM_UPCA,
+                                (uint)BAR_TYPE.DCD_SYM_UPCE,
+                                (uint)BAR_TYPE.DCD_SYM_EAN13,
+                                (uint)BAR_TYPE.DCD_SYM_EAN8,
+                                (uint)BAR_TYPE.DCD_SYM_MSI,
+                                (uint)BAR_TYPE.DCD_SYM_PLESSEY,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+                                (uint)BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+                                (uint)BAR_TYPE.DCD_SYM_CHINAPOST,
+                                (uint)BAR_TYPE.DCD_SYM_TRIOPTIC,
 								0,
 		};
 
@@ -765,7 +765,7 @@ namespace DecodeApi.net
 
 		public bool aDecodeIsValidTriggerMode(uint dwTriggerMode)
 		{
-			return ((0==dwTriggerMode)||(1==dwTriggerMode)||(2==dwTriggerMode));
+			return (((uint)TRIGGERMODE.DCD_TRIGGER_MODE_ONESHOT==dwTriggerMode)||((uint)TRIGGERMODE.DCD_TRIGGER_MODE_AUTO==dwTriggerMode)||((uint)TRIGGERMODE.DCD_TRIGGER_MODE_CONTINUOUS==dwTriggerMode));
 		}
 
 		public unsafe uint aDecodeGetModuleType(uint* pdwModuleType)
@@ -1025,7 +1025,7 @@ namespace DecodeApi.net
 
 		public unsafe uint aDecodeSymGetEnable(uint symIndex, uint* pEnable)
 		{
-			return aDecodeGetSymProp(symIndex, (uint)PROP_TYPE.DCD_PROP_ENABLE, (IntPtr)0, (uint)0, pEnable);
+			return aDecodeGetSymProp(symIndex, (uint)PROP_TYPE.DCD_PROP_ENABLE, (IntPtr)0, 0, pEnable);
 		}
 
 		public unsafe uint aDecodeSymSetEnableAll(uint enable)
@@ -1037,7 +1037,7 @@ namespace DecodeApi.net
 
 			rVal = 1;
 			aDecodeGetModuleType(&dwModuleType);
-			if(8 == dwModuleType)
+			if((uint)MODULE_TYPE.DCD_MODULE_TYPE_SE4500 == dwModuleType)
 			{
 				for (i = 0; Se4500Sym[i] != 0; ++i)
 				{
@@ -1048,7 +1048,7 @@ namespace DecodeApi.net
 					}
 				}
 			}
-			else if (7 == dwModuleType)
+			else if ((uint)MODULE_TYPE.DCD_MODULE_TYPE_SE955 == dwModuleType)
 			{
 				for (i = 0; Se955Sym[i] != 0; ++i)
 				{
@@ -1059,7 +1059,7 @@ namespace DecodeApi.net
 					}
 				}
 			}
-			else if (9 == dwModuleType)
+			else if ((uint)MODULE_TYPE.DCD_MODULE_TYPE_SE655 == dwModuleType)
 			{
 				for (i = 0; Se655Sym[i] != 0; ++i)
 				{
@@ -1070,7 +1070,7 @@ namespace DecodeApi.net
 					}
 				}
 			}
-			else if (10 == dwModuleType)
+			else if ((uint)MODULE_TYPE.DCD_MODULE_TYPE_N4313 == dwModuleType)
 			{
 				for (i = 0; N4313Sym[i] != 0; ++i)
 				{
@@ -1081,7 +1081,7 @@ namespace DecodeApi.net
 					}
 				}
 			}
-			else if (6 == dwModuleType)
+			else if ((uint)MODULE_TYPE.DCD_MODULE_TYPE_IS4813 == dwModuleType)
 			{
 				for (i = 0; IS4813Sym[i] != 0; ++i)
 				{
@@ -1146,9 +1146,9 @@ namespace DecodeApi.net
 		{
 			uint v;
 			if(0 != enable)
-				v = (uint)localPropIndex;
+				v = localPropIndex;
 			else
-				v = (uint)(0x80000000|localPropIndex);
+				v = 0x80000000|localPropIndex;
 		    return aDecodeSetSymProp(symIndex, (uint)PROP_TYPE.DCD_PROP_LOCAL_PROP_ENABLE, (IntPtr)0, v);
         }
 
