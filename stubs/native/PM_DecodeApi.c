@@ -1,5 +1,5 @@
 /*
- * Stand-in for the decode engine PM_DecodeApi.dll (002_net): the ten entry points of CDecodeApi.
+ * Stand-in for the decode engine PM_DecodeApi.dll (DecodeApi.net): the ten entry points of CDecodeApi.
  * DecodeApiSet/Get keep every index they are given: numbers, UTF-16 strings of up to 260
  * characters with their length (prefix, postfix, beep files) and structures of the size given.
  * The module type (SE4500), its name and versions and the engine configuration (752 x 480, 8 bits)
