@@ -301,7 +301,7 @@ public abstract class DecoderParamsAPI {
 		public Decoders Decoders { get { return prvDecoders; } set { prvDecoders = value; } }
 	};
 	
-	public struct tagUPCEO_PARAMS {
+	public struct tagUPCE0_PARAMS {
 		// structure information...
 		private	bool	prvbReportCheckDigit;
 		private	uint	prvdwPreamble;
@@ -536,7 +536,7 @@ public abstract class DecoderParamsAPI {
 		private	uint	prvdwUntyped17;
 		private	uint	prvdwUntyped18;
 		private	uint	prvdwUntyped19;
-		private	tagUPCEO_PARAMS	prvupce0_params;
+		private	tagUPCE0_PARAMS	prvupce0_params;
 		private	tagUPCE1_PARAMS	prvupce1_params;
 		private	tagUPCA_PARAMS	prvupca_params;
 		private	tagMSI_PARAMS	prvmsi_params;
@@ -576,7 +576,7 @@ public abstract class DecoderParamsAPI {
 		public uint dwUntyped17 { get { return prvdwUntyped17; } set { prvdwUntyped17 = value; } } 
 		public uint dwUntyped18 { get { return prvdwUntyped18; } set { prvdwUntyped18 = value; } } 
 		public uint dwUntyped19 { get { return prvdwUntyped19; } set { prvdwUntyped19 = value; } } 
-		public tagUPCEO_PARAMS upce0_params { get { return prvupce0_params; } set { prvupce0_params = value; } } 
+		public tagUPCE0_PARAMS upce0_params { get { return prvupce0_params; } set { prvupce0_params = value; } } 
 		public tagUPCE1_PARAMS upce1_params { get { return prvupce1_params; } set { prvupce1_params = value; } } 
 		public tagUPCA_PARAMS upca_params { get { return prvupca_params; } set { prvupca_params = value; } } 
 		public tagMSI_PARAMS msi_params { get { return prvmsi_params; } set { prvmsi_params = value; } } 
@@ -657,9 +657,9 @@ internal unsafe void SetBasicData(Reader clsReader, DecoderTypes dt) {
 
 internal uint ConvertBoolToUInt(bool State) {
 	if (State) 
-		return (uint)1;
+		return 1;
 	else
-		return (uint)0;
+		return 0;
 }
 
 internal bool ConvertUIntToBool(uint Value) {
