@@ -1,5 +1,5 @@
 /*
- * Stand-in for the scanner DLL ScnApi32.dll (003_BravitorBarcode): SCAN_GetDecoderParams and
+ * Stand-in for the scanner DLL ScnApi32.dll (Bravitor.Barcode): SCAN_GetDecoderParams and
  * SCAN_SetDecoderParams keep each decoder's parameter block per scanner handle and give it back.
  * The block starts with its size information (bytes allocated, bytes used), then the decoder id,
  * the minimum and the maximum length; as many bytes are kept as the block says it has allocated.
