@@ -137,16 +137,16 @@ namespace SystemNet
         public bool SetBackLightTimeOut(int PowerType, bool bCheck, int nTimeOut) { return SYSTEM_SetBackLightTimeOut(PowerType, bCheck, nTimeOut); }
         public int GetBackLightTimeOut(int PowerType) { return SYSTEM_GetBackLightTimeOut(PowerType); }
         public bool SetCpuClock(int cpu) { return SYSTEM_SetCpuClock(cpu); }
-        public int GetCpuClock(out IntPtr getclock) { int intReturn = SYSTEM_GetCpuClock(out getclock); return intReturn; }
+        public int GetCpuClock(out IntPtr getclock) { return SYSTEM_GetCpuClock(out getclock); }
         public bool SetWlan( bool bOn ){            return SYSTEM_SetWlan( bOn );        }
         public bool GetWlan(){             return SYSTEM_GetWlan();        }
         public bool SetBluetooth(bool bOn) { return SYSTEM_SetBluetooth(bOn); }
         public bool GetBluetooth() { return SYSTEM_GetBluetooth(); }
         public bool GetBatteryState(){            return SYSTEM_GetBatteryState();        }
 
-        public int  GetBatteryLifePercent(){            int intReturn = SYSTEM_GetBatteryLifePercent();           return intReturn;        }
-        public string GetSerialNumber() { String SerialNumber; System.Text.StringBuilder strSerial = new System.Text.StringBuilder(2711); SYSTEM_GetSerialNumber(strSerial); SerialNumber = strSerial.ToString(); return SerialNumber; }
-        public string GetGuid() { String strGuid; System.Text.StringBuilder strGUID = new System.Text.StringBuilder(2711); SYSTEM_GetGUID(strGUID); strGuid = strGUID.ToString(); return strGuid; }
+        public int  GetBatteryLifePercent(){            return SYSTEM_GetBatteryLifePercent();        }
+        public string GetSerialNumber() { System.Text.StringBuilder strSerial = new System.Text.StringBuilder(2711); SYSTEM_GetSerialNumber(strSerial); return strSerial.ToString(); }
+        public string GetGuid() { System.Text.StringBuilder strGUID = new System.Text.StringBuilder(2711); SYSTEM_GetGUID(strGUID); return strGUID.ToString(); }
 
         public bool GetGSensorValue(out GSensor_PARAMS pGSensor_PARAMS) { return SYSTEM_GetGSensorValue(out pGSensor_PARAMS); }
         public bool SetGSensorValue(ref GSensor_PARAMS pGSensor_PARAMS) { return SYSTEM_SetGSensorValue(ref pGSensor_PARAMS); }
