@@ -1,5 +1,5 @@
 /*
- * Stand-in for the terminal's M3System.dll (005_M3SystemNet): the 32 SYSTEM_* entry points.
+ * Stand-in for the terminal's M3System.dll (M3SystemNet): the 32 SYSTEM_* entry points.
  * A plain terminal that keeps what it is given and gives it back: backlight (on, level, time-out
  * per power type; a time-out that is not checked reads 0), keypad lock, vibrator, volume levels
  * (mute sets the level to 0), CPU clock, Wi-Fi and Bluetooth, power time-outs, G-sensor settings.
