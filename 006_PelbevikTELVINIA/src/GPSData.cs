@@ -225,34 +225,34 @@ namespace Pelbevik.TELVINIA
 				}
 				Latdir = latdir;
 
-				string latitudestring2 = gps_data[4];
-				string latdir2 = gps_data[5];
-				if (latitudestring2 == "")
+				string longitudestring = gps_data[4];
+				string longdir = gps_data[5];
+				if (longitudestring == "")
 				{
 					dblLongitude = 0;
 					strLongitude = "0°0′0″";
 				}
 				else
 				{
-					dblLongitude = double.Parse(latitudestring2, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					dblLongitude = double.Parse(longitudestring, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
-					string latitude_str2 = latitudestring2.Split('.')[0];
-					string latitude_f_str2 = latitudestring2.Split('.')[1];
-					double double_latitidb2 = double.Parse("0." + latitude_f_str2, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					string longitude_str = longitudestring.Split('.')[0];
+					string longitude_f_str = longitudestring.Split('.')[1];
+					double double_longitudedb = double.Parse("0." + longitude_f_str, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
-					string minute_str2 = latitude_str2.Substring(latitude_str2.Length - 2);
-					latitude_str2 = latitude_str2.Remove(latitude_str2.Length - 2, 2);
-					if (latitude_str2 == "")
-						latitude_str2 = "0";
+					string minute_str2 = longitude_str.Substring(longitude_str.Length - 2);
+					longitude_str = longitude_str.Remove(longitude_str.Length - 2, 2);
+					if (longitude_str == "")
+						longitude_str = "0";
 					if (minute_str2 == "")
 						minute_str2 = "0";
 
-					strLongitude = latitude_str2 + "° " + minute_str2 + "′ ";
-					double_latitidb2 *= 6000;
-					strLongitude += double_latitidb2.ToString("0000").Substring(0, 2) + ".";
-					strLongitude += double_latitidb2.ToString("0000").Substring(2, 2) + "″";
+					strLongitude = longitude_str + "° " + minute_str2 + "′ ";
+					double_longitudedb *= 6000;
+					strLongitude += double_longitudedb.ToString("0000").Substring(0, 2) + ".";
+					strLongitude += double_longitudedb.ToString("0000").Substring(2, 2) + "″";
 				}
-				Longdir = latdir2;
+				Longdir = longdir;
 
 				GetWGS84(dblLatitude, dblLongitude, ref dblLatitudeWGS84, ref dblLongitudeWGS84);
 
@@ -373,21 +373,21 @@ namespace Pelbevik.TELVINIA
 				{
 					dblLongitude = double.Parse(t_lonstr, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
-					string latitude_str2 = t_lonstr.Split('.')[0];
-					string latitude_f_str2 = t_lonstr.Split('.')[1];
-					double double_latitidb2 = double.Parse("0." + latitude_f_str2, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					string longitude_str = t_lonstr.Split('.')[0];
+					string longitude_f_str = t_lonstr.Split('.')[1];
+					double double_longitudedb = double.Parse("0." + longitude_f_str, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
-					string minute_str2 = latitude_str2.Substring(latitude_str2.Length - 2);
-					latitude_str2 = latitude_str2.Remove(latitude_str2.Length - 2, 2);
-					if (latitude_str2 == "")
-						latitude_str2 = "0";
+					string minute_str2 = longitude_str.Substring(longitude_str.Length - 2);
+					longitude_str = longitude_str.Remove(longitude_str.Length - 2, 2);
+					if (longitude_str == "")
+						longitude_str = "0";
 					if (minute_str2 == "")
 						minute_str2 = "0";
 
-					strLongitude = latitude_str2 + "° " + minute_str2 + "′ ";
-					double_latitidb2 *= 6000;
-					strLongitude += double_latitidb2.ToString("0000").Substring(0, 2) + ".";
-					strLongitude += double_latitidb2.ToString("0000").Substring(2, 2) + "″";
+					strLongitude = longitude_str + "° " + minute_str2 + "′ ";
+					double_longitudedb *= 6000;
+					strLongitude += double_longitudedb.ToString("0000").Substring(0, 2) + ".";
+					strLongitude += double_longitudedb.ToString("0000").Substring(2, 2) + "″";
 				}
 				Longdir = t_londir;
 
@@ -434,9 +434,9 @@ namespace Pelbevik.TELVINIA
 	double snlam, cslam, Sda;
 	double Sf, Df, df;
 
-	Se2 = (double) 2 / (double) Sif - Math.Pow((1 / Sif), 2);
-	Sf = (double) 1 / (double) Sif;
-	Df = (double) 1 / (double) Dif;
+	Se2 = 2 / Sif - Math.Pow((1 / Sif), 2);
+	Sf = 1 / Sif;
+	Df = 1 / Dif;
   
 	Sda = Da - Sa;
 	df = Df - Sf;
@@ -495,7 +495,7 @@ namespace Pelbevik.TELVINIA
 			double mi;
 
 			int dd = (int)(pcx_val / 100);
-			mi = ( (double)((pcx_val / 100) - dd) * 100 / 60);
+			mi = ( ((pcx_val / 100) - dd) * 100 / 60);
 
 			return dd + mi;
 		}
@@ -508,7 +508,7 @@ namespace Pelbevik.TELVINIA
 		{
 			double pcx_val;
 			int degrees = (int)dem_val;
-			pcx_val = (double)degrees * 100 + ((dem_val - (double)degrees) * 60);
+			pcx_val = degrees * 100 + ((dem_val - degrees) * 60);
 
 			return pcx_val;
 		}
