@@ -172,111 +172,111 @@ namespace Pelbevik.TELVINIA
 		{
 			switch (type)
 			{
-				case 0x00:
+				case Barcode.NOTAPPLICABLE:
 					return "NOTAPPLICABLE";
-				case 0x11:
+				case Barcode.UPC_A:
 					return "UPC_A";
-				case 0x12:
+				case Barcode.UPC_E:
 					return "UPC_E";
-				case 0x13:
+				case Barcode.UPC_E1:
 					return "UPC_E1";
-				case 0x14:
+				case Barcode.EAN8:
 					return "EAN8";
-				case 0x15:
+				case Barcode.EAN13:
 					return "EAN13";
-				case 0x16:
+				case Barcode.SUPPLEMENTCODE:
 					return "SUPPLEMENTCODE";
-				case 0x17:
+				case Barcode.UCC_COUPON_EXTENDED:
 					return "UCC_COUPON_EXTENDED";
-				case 0x18:
+				case Barcode.CODE39:
 					return "CODE39";
-				case 0x19:
+				case Barcode.CODE93:
 					return "CODE93";
-				case 0x1A:
+				case Barcode.CODE128:
 					return "CODE128";
-				case 0x1B:
+				case Barcode.INTERLEAVED2OF5:
 					return "INTERLEAVED2OF5";
-				case 0x1C:
+				case Barcode.INDUSTRIAL2OF5:
 					return "INDUSTRIAL2OF5";
-				case 0x1D:
+				case Barcode.CODABAR:
 					return "CODABAR";
-				case 0x1E:
+				case Barcode.KOREAN_POST:
 					return "KOREAN_POST";
-				case 0x1F:
+				case Barcode.CODE11:
 					return "CODE11";
-				case 0x20:
+				case Barcode.MSI:
 					return "MSI";
-				case 0x21:
+				case Barcode.CHINESE_POST:
 					return "CHINESE_POST";
-				case 0x22:
+				case Barcode.RSS:
 					return "RSS";
-				case 0x23:
+				case Barcode.PDF417:
 					return "PDF417";
-				case 0x24:
+				case Barcode.ISBT128:
 					return "ISBT128";
-				case 0x25:
+				case Barcode.IATA25:
 					return "IATA25";
-				case 0x26:
+				case Barcode.TELEPEN:
 					return "TELEPEN";
-				case 0x27:
+				case Barcode.MATRIX2OF5:
 					return "MATRIX2OF5";
-				case 0x28:
+				case Barcode.COMPOSITE:
 					return "COMPOSITE";
-				case 0x29:
+				case Barcode.DATAMATRIX:
 					return "DATAMATRIX";
-				case 0x2A:
+				case Barcode.MAXICODE:
 					return "MAXICODE";
-				case 0x2B:
+				case Barcode.AZTECCODE:
 					return "AZTECCODE";
-				case 0x2C:
+				case Barcode.MICROPDF:
 					return "MICROPDF";
-				case 0x2D:
+				case Barcode.QRCODE:
 					return "QRCODE";
-				case 0x2E:
+				case Barcode.TRIOPTICCODE:
 					return "TRIOPTICCODE";
-				case 0x2F:
+				case Barcode.PLESSEY:
 					return "PLESSEY";
-				case 0x30:
+				case Barcode.CODE32:
 					return "CODE32";
-				case 0x31:
+				case Barcode.POSICODE:
 					return "POSICODE";
-				case 0x32:
+				case Barcode.JAPANESE_POST:
 					return "JAPANESE_POST";
-				case 0x33:
+				case Barcode.AUSTRALIAN_POST:
 					return "AUSTRALIAN_POST";
-				case 0x34:
+				case Barcode.BRITISH_POST:
 					return "BRITISH_POST";
-				case 0x35:
+				case Barcode.CANADIAN_POST:
 					return "CANADIAN_POST";
-				case 0x36:
+				case Barcode.NETHERLANDS_POST:
 					return "NETHERLANDS_POST";
-				case 0x37:
+				case Barcode.POSTNET:
 					return "POSTNET";
-				case 0x38:
+				case Barcode.OCR:
 					return "OCR";
-				case 0x39:
+				case Barcode.AZTEC_MESA:
 					return "AZTEC_MESA";
-				case 0x3A:
+				case Barcode.CODE49:
 					return "CODE49";
-				case 0x3B:
+				case Barcode.CODABLOCK:
 					return "CODABLOCK";
-				case 0x3C:
+				case Barcode.PLANET:
 					return "PLANET";
-				case 0x3D:
+				case Barcode.TLC39:
 					return "TLC39";
-				case 0x3E:
+				case Barcode.STRAIGHT2OF5:
 					return "STRAIGHT2OF5";
-				case 0x3F:
+				case Barcode.CODE16K:
 					return "CODE16K";
-				case 0x40:
+				case Barcode.DISCRETE2OF5:
 					return "DISCRETE2OF5";
-				case 0x41:
+				case Barcode.UK_PLESSEY:
 					return "UK_PLESSEY";
-				case 0x42:
+				case Barcode.AZTEC_RUNES:
 					return "AZTEC_RUNES";
-				case 0x43:
+				case Barcode.USPS4CB:
 					return "USPS4CB";
-				case 0x44:
+				case Barcode.IDTAG:
 					return "IDTAG";
 				default:
 					return "NOTAPPLICABLE";
@@ -296,7 +296,7 @@ namespace Pelbevik.TELVINIA
 		{
 			if (this._BacodeScanEventHandler != null)
 			{
-				ScanEventArgs kea = new ScanEventArgs();
+				ScanEventArgs scanArgs = new ScanEventArgs();
 
 				byte[] scanBytesData = new byte[0x1000];
 				int byteDataLen = 0x1000;
@@ -314,9 +314,9 @@ namespace Pelbevik.TELVINIA
 					byteDataLen, ref scanBytesLen);
 					if (result == (int)Cydevik.Barcode.Barcode.ReturnValues.SUCCESS)
 					{
-						kea.ScanData = Encoding.Default.GetString(scanBytesData,
+						scanArgs.ScanData = Encoding.Default.GetString(scanBytesData,
 							0, scanBytesLen);
-						kea.ScanType = GetBarcodeType(symbology);
+						scanArgs.ScanType = GetBarcodeType(symbology);
 
 						if (this.SoundPlayUse)
 						{
@@ -335,8 +335,8 @@ namespace Pelbevik.TELVINIA
 					if (m_barcode.GetDecodeDataNType(scanStringData, ref symbology,
 						stringDataLen, ref scanStringLen))
 					{
-						kea.ScanData = scanStringData.ToString();
-						kea.ScanType = GetBarcodeType(symbology);
+						scanArgs.ScanData = scanStringData.ToString();
+						scanArgs.ScanType = GetBarcodeType(symbology);
 
 						if (this.SoundPlayUse)
 						{
@@ -349,7 +349,7 @@ namespace Pelbevik.TELVINIA
 						return;
 					}
 				}
-				_BacodeScanEventHandler(this, kea);
+				_BacodeScanEventHandler(this, scanArgs);
 			}
 		}
 		/// <summary>
@@ -379,8 +379,7 @@ namespace Pelbevik.TELVINIA
 				return useVirtualWedge;
 			}
 			
-			bool ret = this.m_barcode.GetVirtualWedge();
-			return ret;
+			return this.m_barcode.GetVirtualWedge();
 		}
 		/// <summary>
 		/// Virtual Wedge 사용여부를 설정한다.
@@ -434,7 +433,7 @@ namespace Pelbevik.TELVINIA
 					
 					try
 					{
-						Process p = Process.Start(psi);
+						Process.Start(psi);
 					}
 					catch (Exception err)
 					{
@@ -499,7 +498,7 @@ namespace Pelbevik.TELVINIA
 			{
 				try
 				{
-					this._prefix = Convert.ToString(value);
+					this._prefix = value;
 					if (m_barcode.SetPrefix(_prefix) != 0)
 						return;
 					m_barcode.UpdateSetting();
@@ -519,7 +518,7 @@ namespace Pelbevik.TELVINIA
 			{
 				try
 				{
-					this._Suffix = Convert.ToString(value);
+					this._Suffix = value;
 					if (m_barcode.SetSuffix(_Suffix) != 0)
 						return;
 					m_barcode.UpdateSetting();
@@ -550,7 +549,7 @@ namespace Pelbevik.TELVINIA
 			}
 			set
 			{
-				this._soundfilepath = Convert.ToString(value);
+				this._soundfilepath = value;
 			}
 		}
 		[EditorBrowsable]
@@ -666,10 +665,8 @@ namespace Pelbevik.TELVINIA
 			get{return this.m_barcode.GetTriggerState();}
 			set
 			{
-				bool enable = value;
-
 				//turn the trigger on/off
-				m_barcode.SetTrigger(enable);
+				m_barcode.SetTrigger(value);
 			}
 		}
 
