@@ -160,7 +160,7 @@ namespace Pelbevik.TELVINIA {
 			}
 			set {
 				try{
-					this._soundfilepath = Convert.ToString(value);
+					this._soundfilepath = value;
 				}catch(Exception){}
 			}
 		}
@@ -347,7 +347,7 @@ namespace Pelbevik.TELVINIA {
 			set
 			{
 				try{
-					_capturestrobeon = Convert.ToBoolean(value);	
+					_capturestrobeon = value;	
 					                           
 					if(m_nCameraModuleType != CAMERA_MODULE_BM500){
 						m_CameraParam.capture_strobe_on = Convert.ToUInt32(_capturestrobeon);
@@ -897,7 +897,7 @@ namespace Pelbevik.TELVINIA {
 		
 		private void InitDefaultSetting()
 		{
-			if((m_CameraParam as CameraParameter) != null){   //camera parameter null check
+			if(m_CameraParam != null){   //camera parameter null check
 				//Default Parameter setting
 				if(this.FindForm() == null || this.FindForm().FormBorderStyle != System.Windows.Forms.FormBorderStyle.None){
 

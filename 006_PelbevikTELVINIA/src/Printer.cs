@@ -410,7 +410,7 @@ namespace Pelbevik.TELVINIA
             set
             {
                 charset = Convert.ToUInt32(value);
-                printer.RegisterFontFromSet(Convert.ToUInt32(value), Convert.ToUInt32(fonttype));
+                printer.RegisterFontFromSet(Convert.ToUInt32(value), fonttype);
             }
         }
         /// <summary>
@@ -458,9 +458,9 @@ namespace Pelbevik.TELVINIA
 
             if (result)
             {
-                printer.SetDensity(Convert.ToUInt32(density));
+                printer.SetDensity(density);
                 printer.SetLineSpacing(linespacing);
-                printer.RegisterFontFromSet(Convert.ToUInt32(charset), Convert.ToUInt32(fonttype));
+                printer.RegisterFontFromSet(charset, fonttype);
             }
 
             return result;

@@ -33,7 +33,7 @@ namespace Pelbevik.TELVINIA {
 			}
 			set{
 				try{
-					this.m_strFileName = Convert.ToString(value);
+					this.m_strFileName = value;
 				}catch(Exception){}
 			}
 		}

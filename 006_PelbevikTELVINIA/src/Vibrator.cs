@@ -40,12 +40,12 @@ namespace Pelbevik.TELVINIA {
 		}
 
 		public void Vibrate(int nMilliSecond) {
-			th = new Thread(new ParameterizedThreadStart(vr));
+			th = new Thread(new ParameterizedThreadStart(VibrateFor));
 			th.Start(nMilliSecond);
 			
 		}
 
-		private void vr(object nMS) {
+		private void VibrateFor(object nMS) {
 			Vibrate();
 			Thread.Sleep((int)nMS);
 			if (th == Thread.CurrentThread)
