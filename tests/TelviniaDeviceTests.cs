@@ -143,7 +143,7 @@ public class TelviniaDeviceTests
 
         // The test host forgives a fault in a finalizer; a program that prints a Bitmap does not.
         string program = "var printer = new Pelbevik.TELVINIA.Printer(); printer.Open(0); printer.PrintBitmap(new System.Drawing.Bitmap(40, 8), Pelbevik.TELVINIA.Printer.Options.DEFAULT); GC.Collect(); GC.WaitForPendingFinalizers();";
-        using (System.Diagnostics.Process run = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "-r:006_PelbevikTELVINIA.dll -r:System.Drawing.dll -e \"" + program + "\"")
+        using (System.Diagnostics.Process run = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "-r:Pelbevik.TELVINIA.dll -r:System.Drawing.dll -e \"" + program + "\"")
             { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }))
         {
             run.WaitForExit();

@@ -1,5 +1,5 @@
 // Stand-in for the camera SDK class Cydevik.Camera.Camera (not shipped), compiled into
-// 006_PelbevikTELVINIA: only the members Camera.cs calls. Each setting it is given, and each
+// Pelbevik.TELVINIA: only the members Camera.cs calls. Each setting it is given, and each
 // preview change, is logged as a line in the file named by STUB_DEVICE_LOG; Capture writes a JPEG
 // of capture_width x capture_height to capture_file_name, at the quality set, in the grey of the
 // brightness set (inverted with the negative effect); it gives an error code where the file

@@ -1,5 +1,5 @@
 // Stand-in for the printer SDK class Cydevik.Printer.Printer (not shipped), compiled into
-// 006_PelbevikTELVINIA: only the members Printer.cs calls. It prints onto "paper": the text file
+// Pelbevik.TELVINIA: only the members Printer.cs calls. It prints onto "paper": the text file
 // named by STUB_PRINTER_PAPER, else printer-paper.txt in the temporary folder. Text goes on as
 // given (after its options in brackets, where it has any), a barcode as one line naming its type,
 // data, height, width and alignment, a bitmap as a line with the file's name, size and options, a
