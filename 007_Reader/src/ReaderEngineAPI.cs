@@ -137,10 +137,10 @@ See Also	: InitReader DeInitReader
 		public static int GetDllVer(ref string version)
 		{
             errCode =0;
-			b1 = 0;
+			apiResult = 0;
                 byte[] upstring = new byte[30];
-			b1 =	NativeDll._ReaderEngineAPI.GetDllVer(upstring,upstring.Length);
-            if(b1 == 0) // API return success
+			apiResult =	NativeDll._ReaderEngineAPI.GetDllVer(upstring,upstring.Length);
+            if(apiResult == 0) // API return success
             {
                 version = System.Text.Encoding.ASCII.GetString(upstring,0,upstring.Length);
                 getsubstring(ref version); 
@@ -148,7 +148,7 @@ See Also	: InitReader DeInitReader
             }
 			else
 			{
-                errCode =b1;
+                errCode =apiResult;
 				return 1;
 			}
 	
@@ -174,12 +174,12 @@ See Also	:
 		public static int InitReader()
 		{
             errCode =0;
-			b1 = 0;
-                b1 = NativeDll._ReaderEngineAPI.InitReader();
-			if(b1 == 0) return 0;
+			apiResult = 0;
+                apiResult = NativeDll._ReaderEngineAPI.InitReader();
+			if(apiResult == 0) return 0;
             else 
             { 
-                errCode = b1;
+                errCode = apiResult;
                 return 1; 
             }
 
@@ -259,13 +259,13 @@ See Also	:
 		public static int GetBcReaderType()
 		{
             errCode =0;
-			b1 = 0;                
-			b1 = NativeDll._ReaderEngineAPI.GetBcReaderType();
-			if(b1 > 0)
-				return b1;
+			apiResult = 0;                
+			apiResult = NativeDll._ReaderEngineAPI.GetBcReaderType();
+			if(apiResult > 0)
+				return apiResult;
 			else 
             { 
-                errCode = b1;
+                errCode = apiResult;
                 return 1; 
             }   
 		}
@@ -286,14 +286,14 @@ See Also	:
 		public static bool GetActiveBcReader()
 		{
             errCode = 0;
-			b1 = 0;
+			apiResult = 0;
             fRet = false;
 			fRet = NativeDll._ReaderEngineAPI.GetActiveBcReader();
 			if(!fRet)
 				return fRet;
 			else 
             { 
-                errCode = b1;
+                errCode = apiResult;
                 return fRet; 
             }
 		}
@@ -316,12 +316,12 @@ See Also	:
 		public static int SetActiveBcReader(bool actDC)
 		{
             errCode =0;
-			b1 = 0;
-			b1 = NativeDll._ReaderEngineAPI.SetActiveBcReader(actDC);
-			if(b1 == 0) return 0;
+			apiResult = 0;
+			apiResult = NativeDll._ReaderEngineAPI.SetActiveBcReader(actDC);
+			if(apiResult == 0) return 0;
             else 
             { 
-                errCode = b1;
+                errCode = apiResult;
                 return 1; 
             }
 		}
@@ -339,12 +339,12 @@ if failed, return 1.
 		public static int GetReaderHandle(ref IntPtr handle)
 		{
             errCode =0;
-			b1 = 0;
-			b1 = NativeDll._ReaderEngineAPI.GetReaderHandle(ref handle);
-			if(b1 == 0) return 0;
+			apiResult = 0;
+			apiResult = NativeDll._ReaderEngineAPI.GetReaderHandle(ref handle);
+			if(apiResult == 0) return 0;
             else 
             { 
-                errCode = b1;
+                errCode = apiResult;
                 return 1; 
             }
 		}
@@ -362,12 +362,12 @@ if failed, return 1.
 		public static int FreeReaderHandle(ref IntPtr handle)
 		{
             errCode =0;
-			b1 = 0;
-			b1 = NativeDll._ReaderEngineAPI.FreeReaderHandle(ref handle);
-			if(b1 == 0) return 0;
+			apiResult = 0;
+			apiResult = NativeDll._ReaderEngineAPI.FreeReaderHandle(ref handle);
+			if(apiResult == 0) return 0;
 			else 
 			{ 
-				errCode = b1;
+				errCode = apiResult;
 				return 1; 
 			}
 		}
@@ -389,15 +389,15 @@ See Also	:
 		public static int GetDecodeType()
 		{
             errCode =0;
-			b1 = 0;
-			b1 =NativeDll._ReaderEngineAPI.GetDecodeType();
-            if((b1 == 1) | (b1 < 0)) 
+			apiResult = 0;
+			apiResult =NativeDll._ReaderEngineAPI.GetDecodeType();
+            if((apiResult == 1) | (apiResult < 0)) 
             { 
-                errCode = b1;
+                errCode = apiResult;
                 return 1; 
             }
             else
-			    return b1;
+			    return apiResult;
 
 		}
 
@@ -419,11 +419,11 @@ See Also	:
 		public static int GetDecoderVersion( int target, ref string buf)
 		{                
             errCode =0;
-			b1 = 0;
+			apiResult = 0;
 
             byte[] bf = new byte[64];        
-			b1 = NativeDll._ReaderEngineAPI.GetDecoderVersion_1D955(bf);
-			if(b1 == 0) // API return success
+			apiResult = NativeDll._ReaderEngineAPI.GetDecoderVersion_1D955(bf);
+			if(apiResult == 0) // API return success
 			{
 				buf = System.Text.Encoding.ASCII.GetString(bf,0,bf.Length);
 				getsubstring(ref buf);
@@ -431,7 +431,7 @@ See Also	:
 			}
 			else
 			{
-				errCode =  b1;
+				errCode =  apiResult;
 				return 1;
 			}
 
@@ -457,20 +457,20 @@ See Also	: System.Text.Encoding.ASCII.GetString
 		{
             
             errCode =0;
-			b1 = 0;
+			apiResult = 0;
                     char[] da = new char[input.Length];
                     string bff = new string(da);
   
-                    b1 = NativeDll._ReaderEngineAPI.MultiByteToWideChar(CP_ACP , 0 ,
+                    apiResult = NativeDll._ReaderEngineAPI.MultiByteToWideChar(CP_ACP , 0 ,
 						input , input.Length , 
 						bff , bff.Length); 
-			if((b1 == 1) | (b1 < 0)) 
+			if((apiResult == 1) | (apiResult < 0)) 
 			{ 
-				errCode = b1;
+				errCode = apiResult;
 				return 1; 
 			} 
 
-            output = bff.Substring(0, b1-1); 
+            output = bff.Substring(0, apiResult-1); 
             return 0;  
 
 		}
@@ -496,12 +496,12 @@ See Also	:
 		public static int ResetReaderToDefault(int readerType)
 		{
             errCode =0;
-			b1 = 0;
-                b1 =NativeDll._ReaderEngineAPI.ResetReaderToDefault();
-			if(b1 == 0) return 0;
+			apiResult = 0;
+                apiResult =NativeDll._ReaderEngineAPI.ResetReaderToDefault();
+			if(apiResult == 0) return 0;
             else 
             { 
-                errCode = b1;
+                errCode = apiResult;
                 return 1; 
             }
 	
@@ -543,21 +543,21 @@ See Also	: GETDECODETYPE, GETDECODEDATA
 		int timeout)
 	{
             errCode =0;
-			b1 = 0;
+			apiResult = 0;
             int i=0;
             byte[] bCodeData = new byte[bufSize];
-			b1 = NativeDll._ReaderEngineAPI.ReadBarcodeData(ref codeType ,bCodeData ,
+			apiResult = NativeDll._ReaderEngineAPI.ReadBarcodeData(ref codeType ,bCodeData ,
 				bufSize , timeout); 
-			if((b1 == 1) | (b1 < 0)) 
+			if((apiResult == 1) | (apiResult < 0)) 
 			{ 
-				errCode = b1;
+				errCode = apiResult;
 				return 1; 
 			} 
           
-            byte[] buffer = new byte[b1+1];
+            byte[] buffer = new byte[apiResult+1];
 
             // copy to incomming buffer & null terminate it
-            for(i=0 ; i < b1; i++)
+            for(i=0 ; i < apiResult; i++)
                     buffer[i] = bCodeData[i];
 
             if (ConvertByteToWideChar(buffer,ref outBuf) != 0)
@@ -582,15 +582,15 @@ See Also	:
 		public  static int Beeper(int mode, string  path)
 		{
 			errCode = 0;
-			b1 = 0;
-			b1 = NativeDll._ReaderEngineAPI.Beeper(mode, System.Text.Encoding.ASCII.GetBytes(path));
-			if(b1 == 0)
+			apiResult = 0;
+			apiResult = NativeDll._ReaderEngineAPI.Beeper(mode, System.Text.Encoding.ASCII.GetBytes(path));
+			if(apiResult == 0)
 			{
 				return 0;
 			}
 			else 
 			{ 
-				errCode = b1;
+				errCode = apiResult;
 				return 1; 
 			}
 
@@ -649,7 +649,7 @@ See Also	:
 		} 
 
 		private static int errCode = 0;
-		private static int b1 = 0;
+		private static int apiResult = 0;
 
 	}
 }
