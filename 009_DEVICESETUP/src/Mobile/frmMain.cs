@@ -579,9 +579,9 @@ internal class frmMain : System.Windows.Forms.Form
 	/// Checked nodes are drawn blue and unchecked ones black; only the bulk-check helpers call
 	/// this, so later user checks keep their color.
 	/// </summary>
-	void checkTheNode(TreeNode n, bool b) 
+	void checkTheNode(TreeNode n, bool check) 
 														{
-															if (b) 
+															if (check) 
 																{
 																	n.Checked = true;
 																	n.ForeColor = Color.Blue;
@@ -809,10 +809,10 @@ internal class frmMain : System.Windows.Forms.Form
 																		{
 																			strParType = node.Attributes.GetNamedItem("strParType").Value;
 																		}
-																	Boolean b = false;
+																	Boolean isString = false;
 																	if (strParType != null) 
 																		{
-																			b = strParType.Equals("STRING");
+																			isString = strParType.Equals("STRING");
 																		}
 																	Parameter param = null;
 																	if ((strNum != null) && (strNum.Length > 0) ) 
@@ -826,7 +826,7 @@ internal class frmMain : System.Windows.Forms.Form
 	
 																			String strValueNum;
 
-																			if(!b) 
+																			if(!isString) 
 																				{
 																					strValueNum=node.Attributes.GetNamedItem("strValueNum").Value;
 																					param.ValueNum = strValueNum;
