@@ -415,7 +415,7 @@ namespace ScannerNet
         public bool RegHotKey(int id, uint vk, bool SyncMode)
         {
             int RegResult;
-            RegResult = (int)RegisterHotKey(msgWinCall.Hwnd, id, (uint)0x1000, vk);
+            RegResult = (int)RegisterHotKey(msgWinCall.Hwnd, id, 0x1000, vk);
 
             if (RegResult != 0)
             {
@@ -471,10 +471,7 @@ namespace ScannerNet
         // message window
         protected override void WndProc(ref Message msg)
         {
-            int msgID;
-            msgID = msg.Msg;
-
-            switch (msgID)
+            switch (msg.Msg)
             {
                 case WM_SCAN_DATA:
                     container.OnScanDataMsg();
