@@ -1,5 +1,5 @@
 /*
- * Stand-in for the terminal's Scanner.dll (010_ScannerNet): the 42 SCAN_* entry points.
+ * Stand-in for the terminal's Scanner.dll (ScannerNet): the 42 SCAN_* entry points.
  * It keeps the options, symbologies and per-symbology parameters it is given and gives them back.
  * SCAN_Read on an open scanner starts a read that, after STUB_SCAN_DELAY ms (default 100), reads
  * the label under the scanner: STUB_BARCODE (its text) and STUB_BARCODE_TYPE (the type text that
