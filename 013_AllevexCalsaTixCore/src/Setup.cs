@@ -516,8 +516,8 @@ namespace Allevex.CalsaTix.Core
 
             try
             {
-                string zf = GetValueByName(str, "RatioFontSize");
-                RatioFontSize = zf == "" || zf == null ? 1.0 : Convert.ToDouble(zf);
+                string ratio = GetValueByName(str, "RatioFontSize");
+                RatioFontSize = ratio == "" || ratio == null ? 1.0 : Convert.ToDouble(ratio);
             }
             catch
             {
