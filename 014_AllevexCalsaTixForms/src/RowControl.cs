@@ -165,12 +165,12 @@ namespace Allevex.CalsaTix.Forms
             if (borderWidth <= 0)
                 return;
 
-            Pen brush = new Pen(borderColor, borderWidth);
+            Pen pen = new Pen(borderColor, borderWidth);
             // Width - 1 and Height - 1 keep the right and bottom edges of the outline inside the
             // control; an outline drawn at Width and Height would end one pixel outside the client
             // area.
-            e.Graphics.DrawRectangle(brush, 0, 0, this.Width - 1, this.Height - 1);
-            brush.Dispose();
+            e.Graphics.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
+            pen.Dispose();
         }
 
         /// <summary>
